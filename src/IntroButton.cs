@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IntroButton : MonoBehaviour 
+{
+    public void OnClick()
+    {
+        MainController.instance.SetRootScene("Scenes/IntroScene");
+    }
+}

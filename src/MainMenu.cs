@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MainMenu : MenuBase {
+
+    void OnEnable()
+    {
+        AnalyticsManager.LogScreen("Main Menu Screen");
+    }
+  
+    void Update()
+    {
+        if(Input.GetKeyDown(KeyCode.Escape))
+        {
+            Application.Quit();
+        }
+    }
+}

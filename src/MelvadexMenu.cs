@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MelvadexMenu : MenuBase
+{
+  void OnEnable()
+  {
+    AnalyticsManager.LogScreen("Melvadex Screen");
+  }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MusicOffButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        Utils.AudioUtils.SetMusic(false);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MusicOnButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        Utils.AudioUtils.SetMusic(true);
+    }
+}

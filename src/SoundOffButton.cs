@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundOffButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        Utils.AudioUtils.SetSound(false);
+    }
+}

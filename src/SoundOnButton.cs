@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundOnButton : MonoBehaviour
+{
+    void OnClick()
+    {
+        Utils.AudioUtils.SetSound(true);
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// A badge showing how many upgrades the player can afford, hidden when there are none.
+/// </summary>
+public class UpgradeNotification : MonoBehaviour {
+	
+	UILabel label;
+
+	/// <summary>
+	/// The first enable comes before Start, so the count is taken only after Start has set this
+	/// flag.
+	/// </summary>
+	bool started = false;
+	
+	private void Awake(){
+		label = GetComponentInChildren<UILabel>();
+	}
+
+	private void OnEnable(){
+		if(started){
+			int affordableUpgrades = MainController.instance.localPlayer.upgradeGroup.GetAffordableUpgradeCount();
+			if(affordableUpgrades > 0) {
+				gameObject.SetActive(true);
+				label.text = affordableUpgrades.ToString();
+			} else {
+				gameObject.SetActive(false);
+			}
+		}
+	}
+	
+	private void Start () {
+		started = true;
+		OnEnable();
+	}
+}
