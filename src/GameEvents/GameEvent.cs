@@ -1,0 +1,9 @@
+namespace GameEvents
+{
+	/// <summary>
+	/// Base of the events sent through the EventDispatcher.
+	/// </summary>
+	public class GameEvent
+	{
+	}
+}
