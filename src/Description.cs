@@ -59,6 +59,23 @@ public class Description
 		return this.purchasable;
 	}
 
+	/// <summary>
+	/// The item the player gets for this description.
+	/// </summary>
+	public virtual Item.BaseItem CreateItem()
+	{
+		return new Item.BaseItem(this);
+	}
+
+	/// <summary>
+	/// Applies the description to the player at once; true means it was used up and no item is
+	/// added.
+	/// </summary>
+	public virtual bool ConsumeItem(LocalPlayer localPlayer)
+	{
+		return false;
+	}
+
 	public virtual string GetIconName()
 	{
 		return null;
@@ -156,6 +173,21 @@ public class Description
 	{
 		string text = ParseStringFromChildXmlElement(element, childName);
 		return text != null ? int.Parse(text, CultureInfo.InvariantCulture) : defaultValue;
+	}
+
+	/// <summary>
+	/// The requirements held by that child element, or null when there is none.
+	/// </summary>
+	public Requirements.RequirementGroup ParseRequirementGroupFromChildXmlElement(XmlElement element, string childName)
+	{
+		XmlElement child = element[childName];
+		if(child == null)
+		{
+			return null;
+		}
+		Requirements.RequirementGroup requirementGroup = new Requirements.RequirementGroup();
+		requirementGroup.InitializeFromXml(child);
+		return requirementGroup;
 	}
 
 	public RuntimePlatformGroup[] ParseRuntimePlatformGroupsFromChildXmlElement(XmlElement element, string childName)

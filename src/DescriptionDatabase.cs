@@ -53,12 +53,6 @@ public static class DescriptionDatabase
 		LoadFromXml(((TextAsset)Resources.Load(path, typeof(TextAsset))).text);
 	}
 
-	public static void Clear()
-	{
-		descriptions.Clear();
-		descriptionsById.Clear();
-	}
-
 	public static Description FindDescription(int id)
 	{
 		Description description;

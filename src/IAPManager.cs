@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Utils;
+using Item;
 
 /// <summary>
 /// Singleton wrapper over one shared static PurchaseManager; it survives instance destruction, so

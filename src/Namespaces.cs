@@ -19,3 +19,7 @@ namespace Ads
 namespace DeJSON.Extensions
 {
 }
+
+namespace Amazon.Device.Iap
+{
+}

@@ -107,11 +107,11 @@ public class PenguinSelectionMenu : PurchaseMenuBase {
 				ShowBuyButton(buyPenguinButton.gameObject);
 				buyPenguinButton.SetPenguinDescription(selectedPenguinDescription);
 				return;
-			} else if(selectedPenguinDescription.ContainsRequirement<Utils.Requirements.HasFacebookLikeRequirement>()){
+			} else if(selectedPenguinDescription.ContainsRequirement<Requirements.HasFacebookLikeRequirement>()){
 				ShowBuyButton(buyPenguinLikeButton.gameObject);
 				buyPenguinLikeButton.SetPenguinDescription(selectedPenguinDescription);
 				return;
-			} else if(selectedPenguinDescription.ContainsRequirement<Utils.Requirements.HasPurchasedBestValueCoinsRequirement>()){
+			} else if(selectedPenguinDescription.ContainsRequirement<Requirements.HasPurchasedBestValueCoinsRequirement>()){
 				ShowBuyButton(buyPenguinCoinShopButton.gameObject);
 				return;
 			}

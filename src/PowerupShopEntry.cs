@@ -1,6 +1,7 @@
 using UnityEngine;
 using Item;
 using Powerups;
+using Utils;
 
 /// <summary>
 /// Entry for the coin shop menu list.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Item;
 using Powerups;
+using Utils;
 
 /// <summary>
 /// Restore button for one powerup. It hides itself when the store cannot restore or the powerup is

@@ -22,7 +22,7 @@ namespace Achievements
             // do nothing or give 0.
             ready = false;
             this.userId = userId;
-            Social.LoadAchievements(LoadAchievementsCallback);
+            UnityEngine.Social.LoadAchievements(LoadAchievementsCallback);
         }
 
         void LoadAchievementsCallback(IAchievement[] list)
@@ -36,7 +36,7 @@ namespace Achievements
         {
             if (ready)
             {
-                Social.ReportProgress(achievement.id, achievement.percentCompleted, achievement.OnReportProgressCompleted);
+                UnityEngine.Social.ReportProgress(achievement.id, achievement.percentCompleted, achievement.OnReportProgressCompleted);
             }
         }
 

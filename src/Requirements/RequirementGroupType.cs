@@ -1,0 +1,11 @@
+namespace Requirements
+{
+	/// <summary>
+	/// How a RequirementGroup combines its requirements.
+	/// </summary>
+	public enum RequirementGroupType
+	{
+		And,
+		Or
+	}
+}
