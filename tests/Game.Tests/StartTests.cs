@@ -25,14 +25,14 @@ public class StartTests
 	public void IntroGoesToTheMainMenuOnceItsAnimationStops()
 	{
 		string dataPath = TestGame.NewDataFolder();
-		EngineHost.Reset(dataPath);
+		TestGame.Reset(dataPath);
 		GameObject intro = TestGame.RegisterPrefab("Scenes/IntroScene");
 		Animation animation = intro.AddComponent<Animation>();
 		animation.clip = new AnimationClip {name = "intro", length = 2f};
 		intro.AddComponent<IntroScene>().introAnimation = animation;
-		new GameObject("MainController").AddComponent<MainController>();
+		TestGame.Launch();
 
-		EngineHost.Step(30);
+		EngineHost.Step(29);
 		Assert.Equal("Scenes/IntroScene", MainController.instance.rootScenePath);
 
 		EngineHost.Step(40);

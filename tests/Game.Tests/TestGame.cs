@@ -16,12 +16,34 @@ public static class TestGame
 		return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 	}
 
-	public static MainController Start(string dataPath)
+	/// <summary>
+	/// The engine and the outside services start afresh, as in a new process.
+	/// </summary>
+	public static void Reset(string dataPath)
 	{
 		EngineHost.Reset(dataPath);
+		FacebookStandIn.Reset();
+		TwitterStandIn.Reset();
+		GameCircleStandIn.Reset();
+		EtceteraStandIn.Reset();
+		InAppBilling.Reset();
+	}
+
+	/// <summary>
+	/// Creates the MainController object as host/ does and runs its first frame; what was set up
+	/// since Reset stays.
+	/// </summary>
+	public static MainController Launch()
+	{
 		new GameObject("MainController").AddComponent<MainController>();
 		EngineHost.Step();
 		return MainController.instance;
+	}
+
+	public static MainController Start(string dataPath)
+	{
+		Reset(dataPath);
+		return Launch();
 	}
 
 	/// <summary>
