@@ -140,12 +140,14 @@ public class GooglePlayPurchaseManager : PurchaseManager
 
 	/// <summary>
 	/// Held coin packs were paid but never delivered; the other held products are delivered only
-	/// when restoring, since they were delivered when bought.
+	/// when restoring, since they were delivered when bought. A restore is answered before its
+	/// purchases are delivered, as a restore button hides once its item arrives.
 	/// </summary>
 	private void OnQueryPurchasesSucceeded(List<InAppBillingPurchase> purchases)
 	{
 		bool wasRestoring = this.restoring;
 		this.restoring = false;
+		if(wasRestoring && this.restorePurchaseSuccessful != null) this.restorePurchaseSuccessful();
 		foreach(InAppBillingPurchase purchase in purchases)
 		{
 			if(wasRestoring || IsConsumable(purchase.productId))
@@ -153,7 +155,6 @@ public class GooglePlayPurchaseManager : PurchaseManager
 				Deliver(purchase, wasRestoring ? "restored" : "purchased");
 			}
 		}
-		if(wasRestoring && this.restorePurchaseSuccessful != null) this.restorePurchaseSuccessful();
 	}
 
 	private void OnQueryPurchasesFailed(string error)

@@ -95,6 +95,16 @@ public static class InAppBilling
 		products.Clear();
 		purchases.Clear();
 		connected = false;
+		// As in a new process, nothing listens yet.
+		billingSupportedEvent = null;
+		billingNotSupportedEvent = null;
+		queryProductsSucceededEvent = null;
+		queryProductsFailedEvent = null;
+		queryPurchasesSucceededEvent = null;
+		queryPurchasesFailedEvent = null;
+		purchaseSucceededEvent = null;
+		purchaseFailedEvent = null;
+		purchaseCancelledEvent = null;
 	}
 
 	public static void init(string publicKey)
