@@ -20,7 +20,7 @@ public class MysteryBoxMenu : MonoBehaviour
             Description description = rewardItem.itemDescription;
             this.itemSprite.spriteName = description.GetIconName();
             this.itemSprite.MakePixelPerfect();
-            string text = description.name;
+            string text = description.name.Get();
             if(rewardItem.count > 1)
             {
                 text = rewardItem.count + " x " + text;
