@@ -178,6 +178,17 @@ public class MainController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The game is saved when the app goes to the background, where it may be closed.
+	/// </summary>
+	void OnApplicationPause(bool pause)
+	{
+		if(pause)
+		{
+			this.SaveGame();
+		}
+	}
+
 	public void AddGameEventListener<T>(Action<T> listener) where T : GameEvents.GameEvent
 	{
 		this.gameEventDispatcher.AddEventListener<T>(listener);

@@ -193,7 +193,7 @@ public class PlayerSelectionScene : MonoBehaviour
 		return closestPenguin;
 	}
 
-	public void SelectPenguinToTheRight ()
+	public void SelectPenguinToTheLeft ()
 	{
 		if (targetPenguin != null) {
 			int currentPenguinIndex = GetTargetPenguinIndex();
@@ -204,7 +204,7 @@ public class PlayerSelectionScene : MonoBehaviour
 		}
 	}
 
-	public void SelectPenguinToTheLeft ()
+	public void SelectPenguinToTheRight ()
 	{
 		if (targetPenguin != null) {
 			int currentPenguinIndex = GetTargetPenguinIndex();
