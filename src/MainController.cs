@@ -178,6 +178,17 @@ public class MainController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The app may be closed while in the background, so the game is saved when it goes there.
+	/// </summary>
+	void OnApplicationPause(bool pause)
+	{
+		if(pause)
+		{
+			this.SaveGame();
+		}
+	}
+
 	public void AddGameEventListener<T>(Action<T> listener) where T : GameEvents.GameEvent
 	{
 		this.gameEventDispatcher.AddEventListener<T>(listener);

@@ -27,6 +27,7 @@ public static class TestGame
 		GameCircleStandIn.Reset();
 		EtceteraStandIn.Reset();
 		InAppBilling.Reset();
+		IAPManager.purchaseManager = null;
 	}
 
 	/// <summary>
