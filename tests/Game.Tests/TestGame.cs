@@ -28,6 +28,7 @@ public static class TestGame
 		EtceteraStandIn.Reset();
 		InAppBilling.Reset();
 		PromoServer.Reset();
+		IAPManager.purchaseManager = null;
 	}
 
 	/// <summary>
