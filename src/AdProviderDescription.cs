@@ -1,6 +1,3 @@
-// The ad networks below stand in for their SDKs, none of which is in this build: their ads are
-// never supported, loaded or available.
-
 /// <summary>
 /// One ad network of an ad config: the kinds of ad it gives, none by default.
 /// </summary>
@@ -26,12 +23,12 @@ public class ChartboostAdProviderDescription : AdProviderDescription
 {
 	public override InterstitialAd CreateInterstitialAd()
 	{
-		return new InterstitialAd();
+		return new InterstitialAd(AdNetwork.chartboost);
 	}
 
 	public override MoreGamesAd CreateMoreGamesAd()
 	{
-		return new MoreGamesAd();
+		return new MoreGamesAd(AdNetwork.chartboost);
 	}
 }
 
@@ -39,7 +36,7 @@ public class TapjoyAdProviderDescription : AdProviderDescription
 {
 	public override InterstitialAd CreateInterstitialAd()
 	{
-		return new InterstitialAd();
+		return new InterstitialAd(AdNetwork.tapjoy);
 	}
 }
 
@@ -47,7 +44,7 @@ public class AdColonyAdProviderDescription : AdProviderDescription
 {
 	public override VideoAd CreateVideoAd()
 	{
-		return new VideoAd();
+		return new VideoAd(AdNetwork.adColony);
 	}
 }
 
@@ -55,7 +52,7 @@ public class VungleAdProviderDescription : AdProviderDescription
 {
 	public override VideoAd CreateVideoAd()
 	{
-		return new VideoAd();
+		return new VideoAd(AdNetwork.vungle);
 	}
 }
 
@@ -63,7 +60,7 @@ public class IddictionAdProviderDescription : AdProviderDescription
 {
 	public override InterstitialAd CreateInterstitialAd()
 	{
-		return new InterstitialAd();
+		return new InterstitialAd(AdNetwork.iddiction);
 	}
 }
 
@@ -71,6 +68,6 @@ public class HeyzapAdProviderDescription : AdProviderDescription
 {
 	public override InterstitialAd CreateInterstitialAd()
 	{
-		return new InterstitialAd();
+		return new InterstitialAd(AdNetwork.heyzap);
 	}
 }

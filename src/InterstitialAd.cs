@@ -1,25 +1,32 @@
-// Stands in for a full-screen ad of an ad network SDK; no such SDK is in this build.
-
 /// <summary>
-/// A full-screen ad between screens; none is supported here, so none loads or shows.
+/// A full-screen ad between screens, from one ad network.
 /// </summary>
 public class InterstitialAd
 {
+	private AdNetwork network;
+
+	public InterstitialAd(AdNetwork network)
+	{
+		this.network = network;
+	}
+
 	public bool IsSupported()
 	{
-		return false;
+		return this.network.IsSupported();
 	}
 
 	public void Load()
 	{
+		this.network.CacheInterstitial();
 	}
 
 	public bool IsReady()
 	{
-		return false;
+		return this.network.HasInterstitial();
 	}
 
 	public void Show()
 	{
+		this.network.ShowInterstitial();
 	}
 }

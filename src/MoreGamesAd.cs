@@ -1,16 +1,22 @@
-// Stands in for the more-games page of an ad network SDK; no such SDK is in this build.
-
 /// <summary>
-/// A page of other games; never available here.
+/// An ad network's page of other games.
 /// </summary>
 public class MoreGamesAd
 {
+	private AdNetwork network;
+
+	public MoreGamesAd(AdNetwork network)
+	{
+		this.network = network;
+	}
+
 	public bool IsAvailable()
 	{
-		return false;
+		return this.network.IsSupported() && this.network.HasMoreApps();
 	}
 
 	public void Show()
 	{
+		this.network.ShowMoreApps();
 	}
 }

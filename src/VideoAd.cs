@@ -1,8 +1,12 @@
-// Stands in for a video ad of an ad network SDK; no such SDK is in this build.
-
 /// <summary>
-/// A video ad; nothing plays one.
+/// A video ad from one ad network; nothing plays one yet.
 /// </summary>
 public class VideoAd
 {
+	private AdNetwork network;
+
+	public VideoAd(AdNetwork network)
+	{
+		this.network = network;
+	}
 }
