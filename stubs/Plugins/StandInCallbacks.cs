@@ -9,16 +9,17 @@ internal class StandInCallbacks : MonoBehaviour
 	static StandInCallbacks host;
 	static List<Action> queue = new List<Action>();
 
-	/// <summary>Queues an answer for the next frame.</summary>
+	/// <summary>Queues an answer for the next frame; answers left from before an engine reset are dropped with their host.</summary>
 	public static void Enqueue(Action answer)
 	{
-		queue.Add(answer);
 		if (host == null)
 		{
+			queue.Clear();
 			GameObject go = new GameObject("StandInCallbacks");
 			DontDestroyOnLoad(go);
 			host = go.AddComponent<StandInCallbacks>();
 		}
+		queue.Add(answer);
 	}
 
 	void Update()

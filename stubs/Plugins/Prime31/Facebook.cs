@@ -58,9 +58,10 @@ public static class FacebookStandIn
 	/// <summary>Types of the dialogs shown.</summary>
 	public static List<string> dialogs = new List<string>();
 
-	/// <summary>Back to the start: no account, signed out, nothing set or posted.</summary>
+	/// <summary>Back to the start, as in a new process: no account, signed out, nothing set or posted, no event handlers.</summary>
 	public static void Reset()
 	{
+		FacebookManager.Reset();
 		user = null;
 		session = null;
 		friends.Clear();
@@ -173,6 +174,17 @@ public static class FacebookManager
 	public static event Action<bool> facebookComposerCompletedEvent;
 	public static event Action<string> dialogCompletedWithUrlEvent;
 	public static event Action<P31Error> dialogFailedEvent;
+
+	internal static void Reset()
+	{
+		sessionOpenedEvent = null;
+		loginFailedEvent = null;
+		reauthorizationSucceededEvent = null;
+		reauthorizationFailedEvent = null;
+		facebookComposerCompletedEvent = null;
+		dialogCompletedWithUrlEvent = null;
+		dialogFailedEvent = null;
+	}
 
 	internal static void OnSessionOpened()
 	{
