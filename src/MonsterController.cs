@@ -299,11 +299,16 @@ public class MonsterController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Folds the powerup into a running one or starts it behind its start animation.
+	/// Folds the powerup into a running one, or starts it afresh (a running one of its kind is
+	/// finished first) behind its start animation, its icon flying from the pickup to the player.
 	/// </summary>
 	public void OnPowerupPickup(PowerupPickup powerupPickup) {
 		PowerupDescription powerupDescription = DescriptionDatabase.FindDescription<PowerupDescription>(powerupPickup.powerupDescriptionId);
 		if (!powerupDescription.TryToApplyPowerup(this)) {
+			ActivePowerup runningPowerup = powerupDescription.GetActivePowerupComponent(gameObject);
+			if (runningPowerup != null && runningPowerup.enabled) {
+				runningPowerup.Finish();
+			}
 			ActivePowerup activePowerup = powerupDescription.CreateActivePowerup(this);
 			GameObject animationObject = MainController.instance.InstantiateGameObjectUnderRootScene(POWERUP_START_ANIMATION_PREFAB_NAME);
 			PowerupAnimation powerupAnimation = animationObject != null ? animationObject.GetComponent<PowerupAnimation>() : null;
@@ -316,6 +321,15 @@ public class MonsterController : MonoBehaviour {
 			}
 			else if (animationObject != null) {
 				Destroy(animationObject);
+			}
+			GameObject iconObject = powerupDescription.CreateIconGameObject();
+			FlyingPowerupIcon flyingPowerupIcon = iconObject != null ? iconObject.GetComponent<FlyingPowerupIcon>() : null;
+			if (flyingPowerupIcon != null) {
+				flyingPowerupIcon.startPosition = powerupPickup.transform.position;
+				flyingPowerupIcon.endTransform = cachedTransform;
+			}
+			else if (iconObject != null) {
+				Destroy(iconObject);
 			}
 		}
 		GameEvents.UsePowerupEvent.Dispatch(MainController.instance.gameEventDispatcher, powerupDescription);

@@ -322,8 +322,10 @@ namespace UnityEngine
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb != null && callbacks && mb.awoken && !mb.destroyed)
 						mb.CallMessage("OnDestroy");
-					c.destroyed = true;
 				}
+			foreach (GameObject go in all)
+				foreach (Component c in go.components)
+					c.destroyed = true;
 			transformRef.SetParentRaw(null);
 			foreach (GameObject go in all)
 			{

@@ -15,19 +15,27 @@ internal static class RunScene
 	}
 
 	/// <summary>
-	/// A new game on a new data folder; setup runs before the scene comes in.
+	/// Prepares a new game; setup runs before the run's scene comes in.
 	/// </summary>
 	public static MainGame Start(bool tutorial = false, System.Action setup = null)
 	{
-		TestGame.Start(TestGame.NewDataFolder());
-		Prefs.SetValue("tutorial", tutorial);
-		RegisterScene();
-		RegisterPrefabs();
+		Prepare(tutorial);
 		if (setup != null)
 			setup();
 		MainController.instance.SetRootScene("Scenes/MainGame");
 		EngineHost.Step();
 		return MainGame.instance;
+	}
+
+	/// <summary>
+	/// A new game on a new data folder, with the run's scene and prefabs registered.
+	/// </summary>
+	public static void Prepare(bool tutorial = false)
+	{
+		TestGame.Start(TestGame.NewDataFolder());
+		Prefs.SetValue("tutorial", tutorial);
+		RegisterScene();
+		RegisterPrefabs();
 	}
 
 	public static GameObject Child(GameObject parent, string name, bool active = true)
@@ -108,12 +116,13 @@ internal static class RunScene
 
 	/// <summary>
 	/// Track pieces with what the hazard sections look for in them (the others may stay blank), the
-	/// tutorial pieces with their triggers, the fish pickups, and the extra-life animations.
+	/// tutorial pieces with their triggers, the fish and powerup pickups, the extra-life animations.
 	/// </summary>
 	static void RegisterPrefabs()
 	{
 		TestGame.RegisterPrefab("Powerup/ExtraLifeAnimation");
 		TestGame.RegisterPrefab("Powerup/LifeLineAnimation");
+		TestGame.RegisterPrefab(TrackSection.POWERUP_PICKUP_PREFAB_NAME).AddComponent<PowerupPickup>();
 		Pieces("Track/icicle_cave", "icicle", 3, "fall");
 		Pieces("Track/ice_pillars", "pillar", 2, "fall");
 		Pieces("Track/seal_hole", "seal", 1, "jump");
@@ -191,10 +200,10 @@ internal static class RunScene
 		trigger.SendMessage("OnTriggerEnter", MainGame.instance.playerController.collider);
 	}
 
-	public static void HitObstacle()
+	public static void HitObstacle(string tag = "Obstacle")
 	{
-		GameObject obstacle = new GameObject("Obstacle");
-		obstacle.tag = "Obstacle";
+		GameObject obstacle = new GameObject(tag);
+		obstacle.tag = tag;
 		MainGame.instance.playerController.SendMessage("OnTriggerEnter", obstacle.AddComponent<BoxCollider>());
 	}
 
@@ -215,7 +224,8 @@ internal static class RunScene
 
 	public static void AssertNoException()
 	{
-		Assert.DoesNotContain(EngineHost.log, l => l.StartsWith("Exception"));
+		string[] exceptions = EngineHost.log.Where(l => l.StartsWith("Exception")).ToArray();
+		Assert.True(exceptions.Length == 0, string.Join("\n", exceptions));
 	}
 }
 
