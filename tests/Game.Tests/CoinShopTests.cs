@@ -3,12 +3,6 @@ using Xunit;
 
 public class CoinShopTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
 
 	/// <summary>
 	/// A row prefab; a child named after its kind tells the rows apart.
@@ -16,17 +10,17 @@ public class CoinShopTests
 	static T Row<T>(string kind) where T : IAPShopEntry
 	{
 		GameObject prefab = TestGame.RegisterPrefab("CoinShop/" + kind);
-		Child(prefab, kind);
+		TestGame.Child(prefab, kind);
 		T row = prefab.AddComponent<T>();
-		row.priceLabel = Child(prefab, "Price").AddComponent<UILabel>();
-		row.iconSprite = Child(prefab, "Icon").AddComponent<UISprite>();
+		row.priceLabel = TestGame.Child(prefab, "Price").AddComponent<UILabel>();
+		row.iconSprite = TestGame.Child(prefab, "Icon").AddComponent<UISprite>();
 		return row;
 	}
 
 	static CoinShopEntry CoinRow(string kind)
 	{
 		CoinShopEntry row = Row<CoinShopEntry>(kind);
-		row.coinsLabel = Child(row.gameObject, "Coins").AddComponent<UILabel>();
+		row.coinsLabel = TestGame.Child(row.gameObject, "Coins").AddComponent<UILabel>();
 		return row;
 	}
 
@@ -42,28 +36,28 @@ public class CoinShopTests
 		GameObject scene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
 		scene.AddComponent<IAPManager>();
 		UIController ui = scene.AddComponent<UIController>();
-		ui.bgFadePanel = Child(scene, "BgFade").AddComponent<UIPanel>();
-		ui.defaultMenu = Child(scene, "MainMenu").AddComponent<MenuBase>();
-		CoinShopMenu shop = Child(scene, "CoinShop").AddComponent<CoinShopMenu>();
-		shop.loadingAnimation = Child(shop.gameObject, "Loading");
-		shop.coinShopEntryGrid = Child(shop.gameObject, "Grid").AddComponent<Grid>();
+		ui.bgFadePanel = TestGame.Child(scene, "BgFade").AddComponent<UIPanel>();
+		ui.defaultMenu = TestGame.Child(scene, "MainMenu").AddComponent<MenuBase>();
+		CoinShopMenu shop = TestGame.Child(scene, "CoinShop").AddComponent<CoinShopMenu>();
+		shop.loadingAnimation = TestGame.Child(shop.gameObject, "Loading");
+		shop.coinShopEntryGrid = TestGame.Child(shop.gameObject, "Grid").AddComponent<Grid>();
 		shop.draggablePanel = shop.coinShopEntryGrid.gameObject.AddComponent<UIDraggablePanel>();
 		shop.coinShopEntryPrefab = CoinRow("Plain");
 		shop.coinShopBestValueEntryPrefab = CoinRow("BestValue");
 		shop.coinShopExlusiveRewardEntryPrefab = CoinRow("Bundle");
-		shop.coinShopExlusiveRewardEntryPrefab.exclusiveBanner = Child(shop.coinShopExlusiveRewardEntryPrefab.gameObject, "Banner");
+		shop.coinShopExlusiveRewardEntryPrefab.exclusiveBanner = TestGame.Child(shop.coinShopExlusiveRewardEntryPrefab.gameObject, "Banner");
 		shop.powerupShopEntryPrefab = Row<PowerupShopEntry>("Powerup");
-		shop.powerupShopEntryPrefab.nameLabel = Child(shop.powerupShopEntryPrefab.gameObject, "Name").AddComponent<UILabel>();
-		shop.powerupShopEntryPrefab.descriptionLabel = Child(shop.powerupShopEntryPrefab.gameObject, "Text").AddComponent<UILabel>();
-		CoinShopLinkRewradEntry link = Child(shop.coinShopEntryGrid.gameObject, "Link").AddComponent<CoinShopLinkRewradEntry>();
-		link.coinLabel = Child(link.gameObject, "Coins").AddComponent<UILabel>();
-		RestoreShopEntry restore = Child(shop.coinShopEntryGrid.gameObject, "Restore").AddComponent<RestoreShopEntry>();
+		shop.powerupShopEntryPrefab.nameLabel = TestGame.Child(shop.powerupShopEntryPrefab.gameObject, "Name").AddComponent<UILabel>();
+		shop.powerupShopEntryPrefab.descriptionLabel = TestGame.Child(shop.powerupShopEntryPrefab.gameObject, "Text").AddComponent<UILabel>();
+		CoinShopLinkRewradEntry link = TestGame.Child(shop.coinShopEntryGrid.gameObject, "Link").AddComponent<CoinShopLinkRewradEntry>();
+		link.coinLabel = TestGame.Child(link.gameObject, "Coins").AddComponent<UILabel>();
+		RestoreShopEntry restore = TestGame.Child(shop.coinShopEntryGrid.gameObject, "Restore").AddComponent<RestoreShopEntry>();
 		restore.powerupDescriptionId = 1015;
-		restore.nameLabel = Child(restore.gameObject, "Name").AddComponent<UILabel>();
-		restore.iconSprite = Child(restore.gameObject, "Icon").AddComponent<UISprite>();
+		restore.nameLabel = TestGame.Child(restore.gameObject, "Name").AddComponent<UILabel>();
+		restore.iconSprite = TestGame.Child(restore.gameObject, "Icon").AddComponent<UISprite>();
 		shop.linkedEntries = new GameObject[] {link.gameObject, restore.gameObject};
-		ClaimPromocodeButton claim = Child(shop.gameObject, "Claim").AddComponent<ClaimPromocodeButton>();
-		claim.promocodeInput = Child(shop.gameObject, "Code").AddComponent<UIInput>();
+		ClaimPromocodeButton claim = TestGame.Child(shop.gameObject, "Claim").AddComponent<ClaimPromocodeButton>();
+		claim.promocodeInput = TestGame.Child(shop.gameObject, "Code").AddComponent<UIInput>();
 
 		TestGame.Launch();
 		MainController.instance.SetRootScene("Scenes/MainMenuScene");

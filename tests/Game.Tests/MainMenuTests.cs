@@ -14,52 +14,46 @@ public class MainMenuTests
 	static GameObject RegisterMainMenuScene()
 	{
 		GameObject scene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
-		GameObject music = Child(scene, "Music");
+		GameObject music = TestGame.Child(scene, "Music");
 		music.tag = AudioUtils.MUSIC_TAG;
 		music.AddComponent<AudioSource>().clip = new AudioClip();
 		MainMenuScene mainMenuScene = scene.AddComponent<MainMenuScene>();
-		mainMenuScene.normalButtonGroup = Child(scene, "NormalButtons");
-		mainMenuScene.gameCenterButtonGroup = Child(scene, "GameCenterButtons");
+		mainMenuScene.normalButtonGroup = TestGame.Child(scene, "NormalButtons");
+		mainMenuScene.gameCenterButtonGroup = TestGame.Child(scene, "GameCenterButtons");
 
-		GameObject ui = Child(scene, "UI");
-		GameObject mainMenu = Child(ui, "MainMenu");
-		GameObject settingsMenu = Child(ui, "SettingsMenu");
-		GameObject studioMenu = Child(ui, "StudioMenu");
+		GameObject ui = TestGame.Child(scene, "UI");
+		GameObject mainMenu = TestGame.Child(ui, "MainMenu");
+		GameObject settingsMenu = TestGame.Child(ui, "SettingsMenu");
+		GameObject studioMenu = TestGame.Child(ui, "StudioMenu");
 		ui.AddComponent<UIController>().defaultMenu = mainMenu.AddComponent<MainMenu>();
-		Child(mainMenu, "Settings").AddComponent<SettingsButton>().settingsMenu = settingsMenu.AddComponent<SettingsMenu>();
-		Child(mainMenu, "Studio").AddComponent<SettingsButton>().settingsMenu = studioMenu.AddComponent<MelvadexMenu>();
-		Child(mainMenu, "StartGame").AddComponent<StartGameButton>();
-		Child(mainMenu, "MoreGames").AddComponent<ShowMoreGamesButton>();
-		Child(mainMenu, "Offerwall").AddComponent<TapjoyOfferwallButton>();
-		GameObject version = Child(mainMenu, "Version");
+		TestGame.Child(mainMenu, "Settings").AddComponent<SettingsButton>().settingsMenu = settingsMenu.AddComponent<SettingsMenu>();
+		TestGame.Child(mainMenu, "Studio").AddComponent<SettingsButton>().settingsMenu = studioMenu.AddComponent<MelvadexMenu>();
+		TestGame.Child(mainMenu, "StartGame").AddComponent<StartGameButton>();
+		TestGame.Child(mainMenu, "MoreGames").AddComponent<ShowMoreGamesButton>();
+		TestGame.Child(mainMenu, "Offerwall").AddComponent<TapjoyOfferwallButton>();
+		GameObject version = TestGame.Child(mainMenu, "Version");
 		version.AddComponent<UILabel>();
 		version.AddComponent<GameVersionLabel>();
-		Child(ui, "WhatsNewMenu").AddComponent<MenuBase>();
+		TestGame.Child(ui, "WhatsNewMenu").AddComponent<MenuBase>();
 
-		Child(settingsMenu, "MusicOn").AddComponent<MusicOnButton>();
-		Child(settingsMenu, "MusicOff").AddComponent<MusicOffButton>();
-		Child(settingsMenu, "SoundOn").AddComponent<SoundOnButton>();
-		Child(settingsMenu, "SoundOff").AddComponent<SoundOffButton>();
+		TestGame.Child(settingsMenu, "MusicOn").AddComponent<MusicOnButton>();
+		TestGame.Child(settingsMenu, "MusicOff").AddComponent<MusicOffButton>();
+		TestGame.Child(settingsMenu, "SoundOn").AddComponent<SoundOnButton>();
+		TestGame.Child(settingsMenu, "SoundOff").AddComponent<SoundOffButton>();
 		foreach(string language in new string[] {"English", "French"})
 		{
-			GameObject button = Child(settingsMenu, language);
+			GameObject button = TestGame.Child(settingsMenu, language);
 			button.AddComponent<BoxCollider>();
 			button.AddComponent<UISprite>().spriteName = "button_language";
 			button.AddComponent<LanguageButton>().langKey = language;
 		}
 
-		Child(studioMenu, "Facebook").AddComponent<MelvadexFacebookButton>();
-		Child(studioMenu, "Website").AddComponent<MelvadexWebsiteButton>();
-		Child(studioMenu, "Rate").AddComponent<AskForReviewButton>();
+		TestGame.Child(studioMenu, "Facebook").AddComponent<MelvadexFacebookButton>();
+		TestGame.Child(studioMenu, "Website").AddComponent<MelvadexWebsiteButton>();
+		TestGame.Child(studioMenu, "Rate").AddComponent<AskForReviewButton>();
 		return scene;
 	}
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
 
 	/// <summary>
 	/// A new launch on the data folder, the main menu scene registered and brought in.
@@ -162,11 +156,11 @@ public class MainMenuTests
 		TestGame.Reset(dataPath);
 		RegisterMainMenuScene();
 		GameObject playerSelection = TestGame.RegisterPrefab("Scenes/PlayerSelectionScene");
-		GameObject music = Child(playerSelection, "Music");
+		GameObject music = TestGame.Child(playerSelection, "Music");
 		music.tag = AudioUtils.MUSIC_TAG;
 		music.AddComponent<AudioSource>().clip = new AudioClip();
-		Child(playerSelection, "Start").AddComponent<StartButton>();
-		Child(playerSelection, "Back").AddComponent<BackToMainMenu>();
+		TestGame.Child(playerSelection, "Start").AddComponent<StartButton>();
+		TestGame.Child(playerSelection, "Back").AddComponent<BackToMainMenu>();
 		TestGame.Launch();
 		GameObject scene = ShowScene("Scenes/MainMenuScene");
 
@@ -230,10 +224,10 @@ public class MainMenuTests
 		{
 			TestGame.Reset(dataPath);
 			GameObject prefab = RegisterMainMenuScene();
-			GameObject expiredMenu = Child(prefab.transform.Find("UI").gameObject, "ExpiredWhatsNewMenu");
-			ShowWhatsNewMenu current = Child(prefab, "ShowWhatsNew").AddComponent<ShowWhatsNewMenu>();
+			GameObject expiredMenu = TestGame.Child(prefab.transform.Find("UI").gameObject, "ExpiredWhatsNewMenu");
+			ShowWhatsNewMenu current = TestGame.Child(prefab, "ShowWhatsNew").AddComponent<ShowWhatsNewMenu>();
 			current.whatsNewMenu = prefab.transform.Find("UI/WhatsNewMenu").GetComponent<MenuBase>();
-			ShowWhatsNewMenu expired = Child(prefab, "ShowExpiredWhatsNew").AddComponent<ShowWhatsNewMenu>();
+			ShowWhatsNewMenu expired = TestGame.Child(prefab, "ShowExpiredWhatsNew").AddComponent<ShowWhatsNewMenu>();
 			expired.id = "WhatsNewMenuExpired";
 			expired.whatsNewMenu = expiredMenu.AddComponent<MenuBase>();
 			expired.expireYear = 2000;

@@ -5,12 +5,6 @@ using Xunit;
 
 public class PlayerSelectionTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
 
 	static T Find<T>(string name) where T : Component
 	{
@@ -32,17 +26,17 @@ public class PlayerSelectionTests
 	/// </summary>
 	static PenguinSelectionMenu Menu(GameObject ui, string name, MenuBase notEnoughCoins, MenuBase coinShop)
 	{
-		PenguinSelectionMenu menu = Child(ui, name).AddComponent<PenguinSelectionMenu>();
+		PenguinSelectionMenu menu = TestGame.Child(ui, name).AddComponent<PenguinSelectionMenu>();
 		menu.notEnoughCoinsMenu = notEnoughCoins;
-		menu.playButton = Child(menu.gameObject, "Play");
-		menu.buyPenguinButton = Child(menu.gameObject, "Buy").AddComponent<BuyPenguinButton>();
-		menu.buyPenguinButton.costLabel = Child(menu.buyPenguinButton.gameObject, "Cost").AddComponent<UILabel>();
-		menu.buyPenguinButton.timeLimitedLabelContainer = Child(menu.buyPenguinButton.gameObject, "TimeLimited");
-		menu.buyPenguinButton.timeLimitedLabel = Child(menu.buyPenguinButton.timeLimitedLabelContainer, "Label").AddComponent<UILabel>();
-		GameObject like = Child(menu.gameObject, "Like");
+		menu.playButton = TestGame.Child(menu.gameObject, "Play");
+		menu.buyPenguinButton = TestGame.Child(menu.gameObject, "Buy").AddComponent<BuyPenguinButton>();
+		menu.buyPenguinButton.costLabel = TestGame.Child(menu.buyPenguinButton.gameObject, "Cost").AddComponent<UILabel>();
+		menu.buyPenguinButton.timeLimitedLabelContainer = TestGame.Child(menu.buyPenguinButton.gameObject, "TimeLimited");
+		menu.buyPenguinButton.timeLimitedLabel = TestGame.Child(menu.buyPenguinButton.timeLimitedLabelContainer, "Label").AddComponent<UILabel>();
+		GameObject like = TestGame.Child(menu.gameObject, "Like");
 		like.AddComponent<BoxCollider>();
 		menu.buyPenguinLikeButton = like.AddComponent<BuyPenguinLikeButton>();
-		menu.buyPenguinCoinShopButton = Child(menu.gameObject, "CoinShopButton").AddComponent<BuyPenguinCoinShopButton>();
+		menu.buyPenguinCoinShopButton = TestGame.Child(menu.gameObject, "CoinShopButton").AddComponent<BuyPenguinCoinShopButton>();
 		menu.buyPenguinCoinShopButton.coinShopMenu = coinShop;
 		return menu;
 	}
@@ -62,48 +56,48 @@ public class PlayerSelectionTests
 			model.AddComponent<AudioSource>();
 			foreach (ClothingItemDescription item in ClothingItemDatabase.GetClothingItemDescriptionsForPenguin(penguin.id))
 				foreach (string part in item.partNames)
-					Child(model, part);
+					TestGame.Child(model, part);
 		}
 		GameObject entry = TestGame.RegisterPrefab("UI/ClothingItemEntry");
 		ClothingItemEntry entryComponent = entry.AddComponent<ClothingItemEntry>();
-		entryComponent.nameLabel = Child(entry, "Name").AddComponent<UILabel>();
-		entryComponent.costLabel = Child(entry, "Cost").AddComponent<UILabel>();
-		entryComponent.lockIcon = Child(entry, "Lock");
-		entryComponent.iconContainer = Child(entry, "Icon").transform;
-		entryComponent.buttonBackgroundSprite = Child(entry, "Background").AddComponent<UISprite>();
+		entryComponent.nameLabel = TestGame.Child(entry, "Name").AddComponent<UILabel>();
+		entryComponent.costLabel = TestGame.Child(entry, "Cost").AddComponent<UILabel>();
+		entryComponent.lockIcon = TestGame.Child(entry, "Lock");
+		entryComponent.iconContainer = TestGame.Child(entry, "Icon").transform;
+		entryComponent.buttonBackgroundSprite = TestGame.Child(entry, "Background").AddComponent<UISprite>();
 		entryComponent.buttonBackgroundSprite.spriteName = "PowerupContainer";
-		entryComponent.buyButton = Child(entry, "Buy");
+		entryComponent.buyButton = TestGame.Child(entry, "Buy");
 		entryComponent.buyButton.AddComponent<ClothingItemBuyButton>();
 
 		GameObject root = TestGame.RegisterPrefab("Scenes/PlayerSelectionScene");
 		root.AddComponent<BoxCollider>();
 		PlayerSelectionScene scene = root.AddComponent<PlayerSelectionScene>();
-		GameObject camera = Child(root, "Camera");
+		GameObject camera = TestGame.Child(root, "Camera");
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(-10f, 1f, 0f);
 		camera.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 		scene.targetCamera = camera.AddComponent<Camera>();
-		scene.leftButton = Child(root, "Left");
+		scene.leftButton = TestGame.Child(root, "Left");
 		scene.leftButton.AddComponent<SelectLeftButton>();
-		scene.rightButton = Child(root, "Right");
+		scene.rightButton = TestGame.Child(root, "Right");
 		scene.rightButton.AddComponent<SelectRightButton>();
-		GameObject ui = Child(root, "UI");
+		GameObject ui = TestGame.Child(root, "UI");
 		ui.AddComponent<UIRoot>();
 		UIController controller = ui.AddComponent<UIController>();
-		MenuBase notEnoughCoins = Child(ui, "NotEnoughCoins").AddComponent<MenuBase>();
-		MenuBase coinShop = Child(ui, "CoinShop").AddComponent<MenuBase>();
-		scene.penguinUnlockedFeedPostMenu = Child(ui, "FeedPost").AddComponent<FeedPostMenu>();
-		scene.penguinUnlockedFeedPostMenu.pengiunIconSprite = Child(scene.penguinUnlockedFeedPostMenu.gameObject, "Icon").AddComponent<UISprite>();
+		MenuBase notEnoughCoins = TestGame.Child(ui, "NotEnoughCoins").AddComponent<MenuBase>();
+		MenuBase coinShop = TestGame.Child(ui, "CoinShop").AddComponent<MenuBase>();
+		scene.penguinUnlockedFeedPostMenu = TestGame.Child(ui, "FeedPost").AddComponent<FeedPostMenu>();
+		scene.penguinUnlockedFeedPostMenu.pengiunIconSprite = TestGame.Child(scene.penguinUnlockedFeedPostMenu.gameObject, "Icon").AddComponent<UISprite>();
 		PenguinSelectionMenu menu = Menu(ui, "SelectionMenu", notEnoughCoins, coinShop);
 		controller.defaultMenu = menu;
 		PenguinSelectionMenu customization = Menu(ui, "Customization", notEnoughCoins, coinShop);
 		customization.camera3d = scene.targetCamera;
-		Child(menu.gameObject, "Customize").AddComponent<UpgradeButton>().upgradeMenu = customization;
+		TestGame.Child(menu.gameObject, "Customize").AddComponent<UpgradeButton>().upgradeMenu = customization;
 		customization.gameObject.AddComponent<CustomizationMenu>().clothingItemButtonPrefab = entry;
-		GameObject panel = Child(customization.gameObject, "Panel");
+		GameObject panel = TestGame.Child(customization.gameObject, "Panel");
 		panel.AddComponent<UIPanel>();
 		panel.AddComponent<UIDraggablePanel>();
-		Child(panel, "Grid").AddComponent<UIGrid>();
+		TestGame.Child(panel, "Grid").AddComponent<UIGrid>();
 
 		MainController.instance.SetRootScene("Scenes/PlayerSelectionScene");
 		EngineHost.Step(2);

@@ -55,7 +55,7 @@ public class PowerupTests
 			GameObject animation = TestGame.RegisterPrefab(MonsterController.POWERUP_START_ANIMATION_PREFAB_NAME);
 			RunScene.Animate(animation, "show");
 			PowerupAnimation powerupAnimation = animation.AddComponent<PowerupAnimation>();
-			powerupAnimation.nameLabel = RunScene.Child(animation, "Name").AddComponent<UILabel>();
+			powerupAnimation.nameLabel = TestGame.Child(animation, "Name").AddComponent<UILabel>();
 			powerupAnimation.logoMeshRenderer = animation.AddComponent<MeshRenderer>();
 			powerupAnimation.logoTextures = new Texture2D[0];
 			TestGame.RegisterPrefab("powerup_invincibility").AddComponent<FlyingPowerupIcon>();
@@ -174,29 +174,29 @@ public class PowerupTests
 	{
 		GameObject button = TestGame.RegisterPrefab("UI/PowerupShopButton");
 		PowerupShopButton shopButton = button.AddComponent<PowerupShopButton>();
-		shopButton.nameLabel = RunScene.Child(button, "Name").AddComponent<UILabel>();
-		shopButton.costLabel = RunScene.Child(button, "Cost").AddComponent<UILabel>();
+		shopButton.nameLabel = TestGame.Child(button, "Name").AddComponent<UILabel>();
+		shopButton.costLabel = TestGame.Child(button, "Cost").AddComponent<UILabel>();
 		shopButton.priceField = shopButton.costLabel.gameObject;
-		shopButton.iconSprite = RunScene.Child(button, "Icon").AddComponent<UISprite>();
-		shopButton.buttonBackgroundSprite = RunScene.Child(button, "Background").AddComponent<UISprite>();
+		shopButton.iconSprite = TestGame.Child(button, "Icon").AddComponent<UISprite>();
+		shopButton.buttonBackgroundSprite = TestGame.Child(button, "Background").AddComponent<UISprite>();
 		shopButton.buttonBackgroundSprite.spriteName = "booster";
 		shopButton.selectedSprite = "booster_selected";
-		shopButton.inventoryCount = RunScene.Child(button, "Count");
+		shopButton.inventoryCount = TestGame.Child(button, "Count");
 		shopButton.inventoryCountLabel = shopButton.inventoryCount.AddComponent<UILabel>();
 
 		GameObject scene = TestGame.RegisterPrefab("Scenes/PlayerSelectionScene");
 		scene.AddComponent<UIRoot>();
 		UIController uiController = scene.AddComponent<UIController>();
-		GameObject boosters = RunScene.Child(scene, "Boosters");
+		GameObject boosters = TestGame.Child(scene, "Boosters");
 		PurchaseMenuBase menu = boosters.AddComponent<PurchaseMenuBase>();
 		uiController.defaultMenu = menu;
-		menu.notEnoughCoinsMenu = RunScene.Child(scene, "NotEnoughCoins", false).AddComponent<MenuBase>();
-		GameObject panel = RunScene.Child(boosters, "Panel");
+		menu.notEnoughCoinsMenu = TestGame.Child(scene, "NotEnoughCoins", false).AddComponent<MenuBase>();
+		GameObject panel = TestGame.Child(boosters, "Panel");
 		panel.AddComponent<UIPanel>();
 		panel.AddComponent<UIDraggablePanel>();
-		RunScene.Child(panel, "Grid").AddComponent<UIGrid>();
+		TestGame.Child(panel, "Grid").AddComponent<UIGrid>();
 		panel.AddComponent<PowerupShopPanel>().powerupShopButton = button;
-		RunScene.Child(scene, "Start").AddComponent<StartButton>();
+		TestGame.Child(scene, "Start").AddComponent<StartButton>();
 	}
 
 	[Fact]

@@ -38,17 +38,10 @@ internal static class RunScene
 		RegisterPrefabs();
 	}
 
-	public static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		child.SetActive(active);
-		return child;
-	}
 
 	static T Label<T>(GameObject parent, string name) where T : Component
 	{
-		GameObject child = Child(parent, name);
+		GameObject child = TestGame.Child(parent, name);
 		child.AddComponent<UILabel>();
 		return child.AddComponent<T>();
 	}
@@ -57,61 +50,61 @@ internal static class RunScene
 	{
 		GameObject scene = TestGame.RegisterPrefab("Scenes/MainGame");
 		MainGame main = scene.AddComponent<MainGame>();
-		GameObject player = Child(scene, "Player");
+		GameObject player = TestGame.Child(scene, "Player");
 		player.tag = "Player";
 		player.AddComponent<CharacterController>();
 		player.AddComponent<AudioSource>();
 		main.playerController = player.AddComponent<MonsterController>();
-		main.water = Child(scene, "Water").transform;
-		GameObject camera = Child(scene, "MainCamera");
+		main.water = TestGame.Child(scene, "Water").transform;
+		GameObject camera = TestGame.Child(scene, "MainCamera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		foreach (CameraBehaviour behaviour in new CameraBehaviour[] {camera.AddComponent<MonsterChaseCamera>(), camera.AddComponent<StartCinematicCam>(), camera.AddComponent<RocketCamera>()})
 			behaviour.enabled = false;
 
-		GameObject ui = Child(scene, "UI");
+		GameObject ui = TestGame.Child(scene, "UI");
 		UIController uiController = ui.AddComponent<UIController>();
-		GameObject uiCamera = Child(ui, "Camera");
+		GameObject uiCamera = TestGame.Child(ui, "Camera");
 		uiCamera.AddComponent<Camera>().cullingMask = 0;
 		uiCamera.AddComponent<UICamera>();
-		GameObject hud = main.hudPanel = Child(ui, "Hud");
+		GameObject hud = main.hudPanel = TestGame.Child(ui, "Hud");
 		uiController.defaultMenu = hud.AddComponent<MenuBase>();
 		Label<ScoreLabel>(hud, "Score");
 		Label<GameSessionCoinsLabel>(hud, "Coins");
-		main.coinIcon = Child(hud, "CoinIcon");
+		main.coinIcon = TestGame.Child(hud, "CoinIcon");
 		DistanceMilestoneBanner milestone = Label<DistanceMilestoneBanner>(hud, "Milestone");
 		milestone.distanceLabel = milestone.GetComponent<UILabel>();
 		milestone.presetDistances = new int[0];
 		Animate(milestone.gameObject, "show");
-		Animate(Child(hud, "Highscore"), "show").gameObject.AddComponent<HighscoreBanner>();
+		Animate(TestGame.Child(hud, "Highscore"), "show").gameObject.AddComponent<HighscoreBanner>();
 
-		GameObject pauseMenu = main.settingsPanel = Child(ui, "PauseMenu", false);
+		GameObject pauseMenu = main.settingsPanel = TestGame.Child(ui, "PauseMenu", false);
 		pauseMenu.AddComponent<MenuBase>();
-		Child(pauseMenu, "Resume").AddComponent<ResumeGameButton>();
-		main.pauseButton = Child(hud, "Pause");
+		TestGame.Child(pauseMenu, "Resume").AddComponent<ResumeGameButton>();
+		main.pauseButton = TestGame.Child(hud, "Pause");
 		main.pauseButton.AddComponent<PauseButton>().pauseMenu = pauseMenu.GetComponent<MenuBase>();
-		main.resumeCountDownPanel = Child(ui, "ResumeCountDown");
-		Child(main.resumeCountDownPanel, "Label").AddComponent<UILabel>();
+		main.resumeCountDownPanel = TestGame.Child(ui, "ResumeCountDown");
+		TestGame.Child(main.resumeCountDownPanel, "Label").AddComponent<UILabel>();
 		main.resumeCountDownPanel.AddComponent<ResumeCountDown>();
-		main.gameOverPanel = Child(ui, "GameOver", false);
+		main.gameOverPanel = TestGame.Child(ui, "GameOver", false);
 		Label<GameOverScoreLabel>(main.gameOverPanel, "Score");
 		Label<AllTimeHighscoreLabel>(main.gameOverPanel, "Best");
-		main.coinBalancePanel = Child(ui, "CoinBalance");
+		main.coinBalancePanel = TestGame.Child(ui, "CoinBalance");
 
-		GameObject tutorial = Child(ui, "Tutorial", false);
+		GameObject tutorial = TestGame.Child(ui, "Tutorial", false);
 		main.tutorialPanel = tutorial.AddComponent<TutorialPanel>();
 		main.tutorialPanel.tutorialTextLabel = tutorial.AddComponent<UILabel>();
 		main.tutorialPanel.toHide = main.tutorialPanel.icons = new GameObject[0];
 		main.bigTextPanel = Label<BigTextPanel>(ui, "BigText");
 		main.bigTextPanel.label = main.bigTextPanel.GetComponent<UILabel>();
-		main.friendScoreMarker = Child(ui, "FriendMarker", false).AddComponent<FriendScoreMarker>();
-		GameObject extraLife = Child(ui, "ExtraLife", false);
+		main.friendScoreMarker = TestGame.Child(ui, "FriendMarker", false).AddComponent<FriendScoreMarker>();
+		GameObject extraLife = TestGame.Child(ui, "ExtraLife", false);
 		ExtraLifePopupMenu popup = main.extraLifePopupMenu = extraLife.AddComponent<ExtraLifePopupMenu>();
 		popup.inGameExtraLifeDescriptionId = "1014";
 		popup.costLabel = extraLife.AddComponent<UILabel>();
-		popup.notEnoughCoinsMenu = Child(ui, "NotEnoughCoins", false).AddComponent<MenuBase>();
-		Child(extraLife, "Buy").AddComponent<ExtraLifePopupMenuBuyButton>().extraLifePopupMenu = popup;
-		Child(extraLife, "Cancel").AddComponent<ExtraLifePopupMenuCancelButton>();
+		popup.notEnoughCoinsMenu = TestGame.Child(ui, "NotEnoughCoins", false).AddComponent<MenuBase>();
+		TestGame.Child(extraLife, "Buy").AddComponent<ExtraLifePopupMenuBuyButton>().extraLifePopupMenu = popup;
+		TestGame.Child(extraLife, "Cancel").AddComponent<ExtraLifePopupMenuCancelButton>();
 	}
 
 	/// <summary>
@@ -129,8 +122,8 @@ internal static class RunScene
 		foreach (string name in new[] {"Steer", "Jump"})
 		{
 			GameObject piece = TestGame.RegisterPrefab("Track/tutorial_" + name.ToLower());
-			Child(piece, "Start").AddComponent<TutorialStart>().tutorialText = "Tutorial" + name;
-			Child(piece, "End").AddComponent<TutorialEnd>().lastTutorial = name == "Jump";
+			TestGame.Child(piece, "Start").AddComponent<TutorialStart>().tutorialText = "Tutorial" + name;
+			TestGame.Child(piece, "End").AddComponent<TutorialEnd>().lastTutorial = name == "Jump";
 		}
 		foreach (FishPickupDescription description in FishPickupGenerator.fishPickupDescriptions)
 		{
@@ -144,7 +137,7 @@ internal static class RunScene
 		GameObject piece = TestGame.RegisterPrefab(path);
 		for (int i = 0; i < count; i++)
 		{
-			GameObject child = Child(piece, childName);
+			GameObject child = TestGame.Child(piece, childName);
 			child.transform.localPosition = new Vector3(0, 3, 5 + 5 * i);
 			child.AddComponent<MeshRenderer>();
 			Animate(child, animationName);

@@ -65,16 +65,10 @@ public class SocialShareTests
 		return new FacebookStandIn.User {id = id, firstName = name, pictureUrl = pictureUrl};
 	}
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
 
 	static T Add<T>(GameObject parent, string name) where T : Component
 	{
-		return Child(parent, name).AddComponent<T>();
+		return TestGame.Child(parent, name).AddComponent<T>();
 	}
 
 	/// <summary>
@@ -116,7 +110,7 @@ public class SocialShareTests
 		Add<UIGrid>(panel.gameObject, "Grid");
 		panel.leaderboardEntryPrefab = EntryPrefab("UI/LeaderboardEntry");
 		panel.leaderboardPlayerEntryPrefab = EntryPrefab("UI/LeaderboardPlayerEntry");
-		panel.loadingAnimation = Child(leaderboardMenu.gameObject, "Loading");
+		panel.loadingAnimation = TestGame.Child(leaderboardMenu.gameObject, "Loading");
 		panel.connectToFacebookMenu = Add<MenuBase>(scene, "ConnectMenu");
 		Add<ConnectToFacebookButton>(panel.connectToFacebookMenu.gameObject, "ConnectButton").loadingAnimation = panel.loadingAnimation;
 		TestGame.Launch();
@@ -210,8 +204,8 @@ public class SocialShareTests
 		scene.AddComponent<UIController>();
 		PlayerSelectionScene selection = scene.AddComponent<PlayerSelectionScene>();
 		selection.targetCamera = Add<Camera>(scene, "Camera");
-		selection.leftButton = Child(scene, "Left");
-		selection.rightButton = Child(scene, "Right");
+		selection.leftButton = TestGame.Child(scene, "Left");
+		selection.rightButton = TestGame.Child(scene, "Right");
 		FeedPostMenu menu = selection.penguinUnlockedFeedPostMenu = Add<FeedPostMenu>(scene, "FeedPostMenu");
 		menu.pengiunIconSprite = Add<UISprite>(menu.gameObject, "Icon");
 		menu.shareCheckbox = Add<UICheckbox>(menu.gameObject, "Share");
@@ -267,8 +261,8 @@ public class SocialShareTests
 			GameOverMenu gameOver = Add<GameOverMenu>(ui.gameObject, "GameOverMenu");
 			ui.defaultMenu = gameOver;
 			gameOver.gameObject.AddComponent<Animation>();
-			gameOver.photoLayout = Child(gameOver.gameObject, "PhotoLayout");
-			gameOver.hideGameObjects = new GameObject[] {Child(gameOver.gameObject, "Buttons")};
+			gameOver.photoLayout = TestGame.Child(gameOver.gameObject, "PhotoLayout");
+			gameOver.hideGameObjects = new GameObject[] {TestGame.Child(gameOver.gameObject, "Buttons")};
 			Add<ScreenshotButton>(gameOver.hideGameObjects[0], "ScreenshotButton");
 			Add<FacebookShareButton>(gameOver.hideGameObjects[0], "FacebookShare").shareMenu = ShareMenu<FacebookPostButton>(ui.gameObject, "FacebookMenu", gameOver);
 			Add<TwitterShareButton>(gameOver.hideGameObjects[0], "TwitterShare").shareMenu = ShareMenu<TwitterPostButton>(ui.gameObject, "TwitterMenu", gameOver);

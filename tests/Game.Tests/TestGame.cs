@@ -49,6 +49,17 @@ public static class TestGame
 	}
 
 	/// <summary>
+	/// A new child of the parent, in the scene or prefab a test builds.
+	/// </summary>
+	public static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		child.SetActive(active);
+		return child;
+	}
+
+	/// <summary>
 	/// A new object that stands for the prefab or scene at that path.
 	/// </summary>
 	public static GameObject RegisterPrefab(string path)

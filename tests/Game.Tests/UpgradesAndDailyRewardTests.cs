@@ -86,12 +86,12 @@ public class UpgradesAndDailyRewardTests
 		TestGame.Reset(TestGame.NewDataFolder());
 		GameObject dailyRewardScene = TestGame.RegisterPrefab("Scenes/DailyRewardScene");
 		DailyRewardMenu menu = dailyRewardScene.AddComponent<DailyRewardMenu>();
-		menu.entryGrid = Child(dailyRewardScene, "Grid").AddComponent<UIGrid>();
+		menu.entryGrid = TestGame.Child(dailyRewardScene, "Grid").AddComponent<UIGrid>();
 		menu.claimedEntryPrefab = DailyRewardEntryPrefab("Claimed");
 		menu.collectEntryPrefab = DailyRewardEntryPrefab("Collect");
 		menu.futureEntryPrefab = DailyRewardEntryPrefab("Future");
 		GameObject mainMenuScene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
-		mainMenuScene.AddComponent<MainMenuScene>().normalButtonGroup = Child(mainMenuScene, "Buttons");
+		mainMenuScene.AddComponent<MainMenuScene>().normalButtonGroup = TestGame.Child(mainMenuScene, "Buttons");
 		MainMenuScene.adShown = true;
 		TestGame.Launch();
 		MainController.instance.SetRootScene("Scenes/MainMenuScene");
@@ -139,36 +139,36 @@ public class UpgradesAndDailyRewardTests
 		GameObject scene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
 		scene.AddComponent<IAPManager>();
 		UIController uiController = scene.AddComponent<UIController>();
-		uiController.defaultMenu = Child(scene, "MainMenu").AddComponent<MenuBase>();
-		UpgradeButton button = Child(uiController.defaultMenu.gameObject, "UpgradeButton").AddComponent<UpgradeButton>();
-		GameObject badge = Child(button.gameObject, "Badge");
+		uiController.defaultMenu = TestGame.Child(scene, "MainMenu").AddComponent<MenuBase>();
+		UpgradeButton button = TestGame.Child(uiController.defaultMenu.gameObject, "UpgradeButton").AddComponent<UpgradeButton>();
+		GameObject badge = TestGame.Child(button.gameObject, "Badge");
 		badge.AddComponent<UpgradeNotification>();
 		Label(badge, "Count");
 
-		UpgradesMenu menu = Child(scene, "UpgradesMenu").AddComponent<UpgradesMenu>();
+		UpgradesMenu menu = TestGame.Child(scene, "UpgradesMenu").AddComponent<UpgradesMenu>();
 		button.upgradeMenu = menu;
-		menu.upgradeEntryGrid = Child(menu.gameObject, "Grid").AddComponent<Grid>();
-		menu.upgradeDraggablePanel = Child(menu.gameObject, "Panel").AddComponent<UIDraggablePanel>();
-		menu.notEnoughCoinsMenu = Child(scene, "NotEnoughCoins").AddComponent<MenuBase>();
+		menu.upgradeEntryGrid = TestGame.Child(menu.gameObject, "Grid").AddComponent<Grid>();
+		menu.upgradeDraggablePanel = TestGame.Child(menu.gameObject, "Panel").AddComponent<UIDraggablePanel>();
+		menu.notEnoughCoinsMenu = TestGame.Child(scene, "NotEnoughCoins").AddComponent<MenuBase>();
 
 		PowerupShopEntry powerupEntry = TestGame.RegisterPrefab("PowerupEntry").AddComponent<PowerupShopEntry>();
 		powerupEntry.nameLabel = Label(powerupEntry.gameObject, "Name");
 		powerupEntry.descriptionLabel = Label(powerupEntry.gameObject, "Description");
 		powerupEntry.priceLabel = Label(powerupEntry.gameObject, "Price");
-		powerupEntry.iconSprite = Child(powerupEntry.gameObject, "Icon").AddComponent<UISprite>();
+		powerupEntry.iconSprite = TestGame.Child(powerupEntry.gameObject, "Icon").AddComponent<UISprite>();
 		menu.powerupEntryPrefab = powerupEntry.gameObject;
 
 		UpgradeEntry entry = TestGame.RegisterPrefab("UpgradeEntry").AddComponent<UpgradeEntry>();
 		entry.priceLabel = Label(entry.gameObject, "Price");
 		entry.descriptionLabel = Label(entry.gameObject, "Description");
 		entry.fullyUpgradedDescriptionLabel = Label(entry.gameObject, "FullyUpgraded");
-		entry.buyButton = Child(entry.gameObject, "Buy");
+		entry.buyButton = TestGame.Child(entry.gameObject, "Buy");
 		entry.buyButton.AddComponent<BuyUpgradeButton>();
-		entry.iconSprite = Child(entry.gameObject, "Icon").AddComponent<UISprite>();
+		entry.iconSprite = TestGame.Child(entry.gameObject, "Icon").AddComponent<UISprite>();
 		entry.levelSprites = new UISprite[5];
 		for(int i = 0; i < entry.levelSprites.Length; i++)
 		{
-			entry.levelSprites[i] = Child(entry.gameObject, "Star" + i).AddComponent<UISprite>();
+			entry.levelSprites[i] = TestGame.Child(entry.gameObject, "Star" + i).AddComponent<UISprite>();
 		}
 		menu.upgradeEntry = entry;
 
@@ -192,7 +192,7 @@ public class UpgradesAndDailyRewardTests
 		DailyRewardEntry entry = TestGame.RegisterPrefab("DailyReward" + kind).AddComponent<DailyRewardEntry>();
 		entry.coinLabel = Label(entry.gameObject, "Coins");
 		entry.dayLabel = Label(entry.gameObject, "Day");
-		Child(entry.gameObject, kind);
+		TestGame.Child(entry.gameObject, kind);
 		return entry.gameObject;
 	}
 
@@ -233,15 +233,9 @@ public class UpgradesAndDailyRewardTests
 		return grid.Find(index.ToString()).GetComponent<DailyRewardEntry>();
 	}
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
 
 	static UILabel Label(GameObject parent, string name)
 	{
-		return Child(parent, name).AddComponent<UILabel>();
+		return TestGame.Child(parent, name).AddComponent<UILabel>();
 	}
 }
