@@ -66,6 +66,7 @@ namespace UnityEngine
 					if (!mb.started && IsRunning(mb))
 					{
 						mb.started = true;
+						Messages.Call(mb, "OnApplicationPause", false, true);
 						mb.CallMessage("Start");
 					}
 				foreach (MonoBehaviour mb in LiveBehaviours())

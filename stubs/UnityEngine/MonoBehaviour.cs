@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	/// <summary>A script: Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy found by name; coroutines.</summary>
+	/// <summary>A script: Awake, OnEnable, OnApplicationPause(false) as it starts, Start, Update, LateUpdate, OnDisable, OnDestroy found by name; coroutines.</summary>
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken;

@@ -68,6 +68,7 @@ public class MainMenuTests
 
 	static GameObject ShowScene(string path)
 	{
+		TestGame.CollectTodaysReward();
 		MainController.instance.SetRootScene(path);
 		EngineHost.Step();
 		return GameObject.Find(path.Substring("Scenes/".Length));

@@ -99,6 +99,7 @@ public class PlayerSelectionTests
 		panel.AddComponent<UIDraggablePanel>();
 		TestGame.Child(panel, "Grid").AddComponent<UIGrid>();
 
+		TestGame.CollectTodaysReward();
 		MainController.instance.SetRootScene("Scenes/PlayerSelectionScene");
 		EngineHost.Step(2);
 		return MainController.instance.GetComponentInChildren<PlayerSelectionScene>();

@@ -115,6 +115,7 @@ public class SocialShareTests
 		Add<ConnectToFacebookButton>(panel.connectToFacebookMenu.gameObject, "ConnectButton").loadingAnimation = panel.loadingAnimation;
 		TestGame.Launch();
 
+		TestGame.CollectTodaysReward();
 		MainController.instance.SetRootScene("Scenes/MainMenuScene");
 		EngineHost.Step(2);
 		GameObject connectMenu = GameObject.Find("ConnectMenu");
@@ -217,6 +218,7 @@ public class SocialShareTests
 			model.AddComponent<Animation>();
 			model.AddComponent<AudioSource>().clip = new AudioClip();
 		}
+		TestGame.CollectTodaysReward();
 		MainController.instance.SetRootScene("Scenes/PlayerSelectionScene");
 		EngineHost.Step();
 		PenguinDescription blue = PenguinDatabase.FindPenguinDescription<BluePenguinDescription>();

@@ -49,6 +49,15 @@ public static class TestGame
 	}
 
 	/// <summary>
+	/// Today's daily reward is collected, so a scene that offers it at its start does not.
+	/// </summary>
+	public static void CollectTodaysReward()
+	{
+		MainController.instance.localPlayer.dailyReward.Update();
+		MainController.instance.localPlayer.dailyReward.Claim();
+	}
+
+	/// <summary>
 	/// A new child of the parent, in the scene or prefab a test builds.
 	/// </summary>
 	public static GameObject Child(GameObject parent, string name, bool active = true)

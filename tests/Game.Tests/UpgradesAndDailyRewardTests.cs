@@ -97,8 +97,10 @@ public class UpgradesAndDailyRewardTests
 		MainController.instance.SetRootScene("Scenes/MainMenuScene");
 		EngineHost.Step();
 
-		// The first start of the day (the app comes back to the front) opens the daily reward.
-		Transform grid = ResumeOnDailyReward();
+		// The first start of the day opens the daily reward as the main menu starts.
+		Assert.Equal("Scenes/DailyRewardScene", MainController.instance.rootScenePath);
+		EngineHost.Step(2);
+		Transform grid = MainController.instance.transform.Find("DailyRewardScene/Grid");
 		Assert.Equal("Collect,Future,Future,Future,Future,Future,Future", Kinds(grid));
 		Assert.Equal("100", Entry(grid, 0).coinLabel.text);
 		Assert.Equal("Tomorrow", Entry(grid, 1).dayLabel.text);
