@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using System.IO;
+using GameEvents;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules the jobs rest on: loading the data, reading a save, sending events.
+/// </summary>
+public class RulesTests
+{
+	[Fact]
+	public void DescriptionsFromXmlSkipUnknownElementsAndFindOnlyTheAskedType()
+	{
+		TestGame.Start(TestGame.NewDataFolder());
+		int count = DescriptionDatabase.FindDescriptions<Description>().Count;
+
+		DescriptionDatabase.LoadFromXml("<descriptions><NoSuchThing id='9001'/><!-- a note --><Leaderboard id='9002' fixedPoints='2'><name>Laps</name></Leaderboard></descriptions>");
+
+		Assert.Equal(count + 1, DescriptionDatabase.FindDescriptions<Description>().Count);
+		Assert.Null(DescriptionDatabase.FindDescription(9001));
+		Assert.Equal("Laps", DescriptionDatabase.FindDescription<LeaderboardDescription>(9002).name);
+		Assert.Null(DescriptionDatabase.FindDescription<DailyRewardDescription>(9002));
+		List<LeaderboardDescription> leaderboards = DescriptionDatabase.FindDescriptions<LeaderboardDescription>();
+		Assert.Same(DescriptionDatabase.FindDescription(9002), leaderboards[leaderboards.Count - 1]);
+	}
+
+	[Fact]
+	public void ASaveSkipsAnItemNoLongerKnownAndAnUnreadableSaveStartsAnew()
+	{
+		string dataPath = TestGame.NewDataFolder();
+		MainController controller = TestGame.Start(dataPath);
+		PromoCodesItem gone = new PromoCodesItem(new Description {id = 9999});
+		gone.AddCode("OLD");
+		controller.localPlayer.AddItem(gone);
+		PromoCodesItem codes = (PromoCodesItem)DescriptionDatabase.FindDescription<PromoCodesDescription>().CreateItem();
+		codes.AddCode("KEPT");
+		controller.localPlayer.AddItem(codes);
+		controller.localPlayer.coins = 777;
+		controller.SaveGame();
+
+		LocalPlayer player = TestGame.Start(dataPath).localPlayer;
+		Assert.Equal(777, player.coins);
+		Assert.False(player.OwnsItem(9999));
+		Assert.True(((PromoCodesItem)player.FindItemWithDescriptionType<PromoCodesDescription>()).IsCodeClaimed("KEPT"));
+
+		byte[] save = File.ReadAllBytes(Path.Combine(dataPath, "save.dat"));
+		File.WriteAllBytes(Path.Combine(dataPath, "save.dat"), new List<byte>(save).GetRange(0, save.Length / 2).ToArray());
+		player = TestGame.Start(dataPath).localPlayer;
+		Assert.Equal(MainController.instance.defaultCoins, player.coins);
+		Assert.Contains(EngineHost.log, line => line.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void AListenerMayRemoveItselfWhileItsEventIsSent()
+	{
+		EventDispatcher dispatcher = new EventDispatcher();
+		List<string> heard = new List<string>();
+		System.Action<GameStartEvent> once = null;
+		once = gameStartEvent => { heard.Add("once"); dispatcher.RemoveEventListener(once); };
+		System.Action<GameStartEvent> always = gameStartEvent => heard.Add("always");
+		dispatcher.AddEventListener(once);
+		dispatcher.AddEventListener(once);
+		dispatcher.AddEventListener(always);
+
+		GameStartEvent.Dispatch(dispatcher);
+		GameStartEvent.Dispatch(dispatcher);
+
+		Assert.Equal(new[] {"once", "always", "always"}, heard);
+		dispatcher.RemoveEventListener(always);
+		Assert.False(dispatcher.HasEventListeners<GameStartEvent>());
+	}
+}
