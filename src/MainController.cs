@@ -216,12 +216,9 @@ public class MainController : MonoBehaviour
 	/// </summary>
 	void StopBgMusic()
 	{
-		foreach(GameObject music in GameObject.FindGameObjectsWithTag(AudioUtils.MUSIC_TAG))
+		foreach(AudioSource audioSource in AudioUtils.GetMusicSources())
 		{
-			foreach(AudioSource audioSource in music.GetComponents<AudioSource>())
-			{
-				audioSource.Stop();
-			}
+			audioSource.Stop();
 		}
 	}
 

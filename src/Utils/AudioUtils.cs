@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Utils
@@ -33,17 +34,27 @@ namespace Utils
 		}
 
 		/// <summary>
+		/// The audio sources of the objects tagged as music there are now.
+		/// </summary>
+		public static List<AudioSource> GetMusicSources()
+		{
+			List<AudioSource> audioSources = new List<AudioSource>();
+			foreach(GameObject music in GameObject.FindGameObjectsWithTag(MUSIC_TAG))
+			{
+				audioSources.AddRange(music.GetComponents<AudioSource>());
+			}
+			return audioSources;
+		}
+
+		/// <summary>
 		/// Mutes or unmutes the music sources there are now, and sets NGUI's sound volume.
 		/// </summary>
 		public static void ApplySettings()
 		{
 			bool musicOn = IsMusicOn();
-			foreach(GameObject music in GameObject.FindGameObjectsWithTag(MUSIC_TAG))
+			foreach(AudioSource audioSource in GetMusicSources())
 			{
-				foreach(AudioSource audioSource in music.GetComponents<AudioSource>())
-				{
-					audioSource.mute = !musicOn;
-				}
+				audioSource.mute = !musicOn;
 			}
 			NGUITools.soundVolume = IsSoundOn() ? 1f : 0f;
 		}
