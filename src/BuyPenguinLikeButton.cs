@@ -25,6 +25,12 @@ public class BuyPenguinLikeButton : MonoBehaviour {
 
     void CheckForLikeStatus()
     {
+        if(!FacebookAccess.IsSessionValid())
+        {
+            FacebookAccess.loginEvent += OnFacebookLoggedIn;
+            FacebookAccess.Login();
+            return;
+        }
         FacebookAccess.GetLikeStatus(Localization.instance.Get("MelvadexFacebookPageId"), this.OnGetLikeStatusCompleted);
     }
     

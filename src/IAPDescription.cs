@@ -57,8 +57,8 @@ public class IAPDescription : Description
 	}
 
 	/// <summary>
-	/// The record that the player bought this; buying the best value remembers it, which unlocks
-	/// the penguins that ask for it.
+	/// The record that the player bought this; buying the best value remembers it. The penguins
+	/// that ask for it come as this product's own items.
 	/// </summary>
 	public override Item.BaseItem CreateItem()
 	{

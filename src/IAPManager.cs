@@ -30,7 +30,6 @@ public class IAPManager : SingletonBehaviour{
 		}
 		
 		// Handlers are attached before Start so no event raised during start-up is missed.
-		// OnDestroy detaches all but the restore handlers.
 		purchaseManager.purchaseSuccessful += OnPurchaseSuccessful;
 		purchaseManager.purchaseFailed += OnPurchaseFailed;
 		purchaseManager.purchaseCancelled += OnPurchaseCancelled;
@@ -139,6 +138,8 @@ public class IAPManager : SingletonBehaviour{
 		purchaseManager.purchaseCancelled -= OnPurchaseCancelled;
 		purchaseManager.receiptValidationSuccessful -= OnReceiptValidationSuccessful;
 		purchaseManager.receiptValidationFailed -= OnReceiptValidationFailed;
+		purchaseManager.restorePurchaseSuccessful -= OnRestorePurchaseSuccessful;
+		purchaseManager.restorePurchaseFailed -= OnRestorePurchaseFailed;
 	}
 	
 	private void RemoveRequestPurchasableProductsListeners(){

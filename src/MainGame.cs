@@ -188,10 +188,7 @@ public class MainGame : MonoBehaviour {
         // The tutorial is skipped when a rocket powerup was preselected for this run, even if the
         // tutorial flag is still set.
         if (startWithTutorial) {
-            var itemWithRocket = MainController.instance.localPlayer.FindItemWithDescriptionType<RocketPowerupDescription>();
-            if (itemWithRocket != null) {
-                startWithTutorial = !preselectedPowerups.Contains(itemWithRocket.description as PowerupDescription);
-            }
+            startWithTutorial = !preselectedPowerups.Exists(powerup => powerup is RocketPowerupDescription);
         }
 
         // The current section must exist before StartTutorial, since that call records it as the

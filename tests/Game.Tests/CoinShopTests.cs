@@ -25,20 +25,13 @@ public class CoinShopTests
 	}
 
 	/// <summary>
-	/// Starts the game with the main menu scene as its file would hold it (the store manager, the
-	/// menus, the coin shop with its rows, link, restore and promo-code parts) and brings it in;
-	/// the coin shop is still closed.
+	/// The store manager and the coin shop with its rows, link, restore and promo-code parts, as a
+	/// scene file holds them under its menus' parent.
 	/// </summary>
-	static CoinShopMenu StartMainMenu(string dataPath)
+	public static CoinShopMenu BuildCoinShop(GameObject ui)
 	{
-		TestGame.Reset(dataPath);
-		IAPManager.purchaseManager = null;
-		GameObject scene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
-		scene.AddComponent<IAPManager>();
-		UIController ui = scene.AddComponent<UIController>();
-		ui.bgFadePanel = TestGame.Child(scene, "BgFade").AddComponent<UIPanel>();
-		ui.defaultMenu = TestGame.Child(scene, "MainMenu").AddComponent<MenuBase>();
-		CoinShopMenu shop = TestGame.Child(scene, "CoinShop").AddComponent<CoinShopMenu>();
+		ui.AddComponent<IAPManager>();
+		CoinShopMenu shop = TestGame.Child(ui, "CoinShop").AddComponent<CoinShopMenu>();
 		shop.loadingAnimation = TestGame.Child(shop.gameObject, "Loading");
 		shop.coinShopEntryGrid = TestGame.Child(shop.gameObject, "Grid").AddComponent<Grid>();
 		shop.draggablePanel = shop.coinShopEntryGrid.gameObject.AddComponent<UIDraggablePanel>();
@@ -58,6 +51,30 @@ public class CoinShopTests
 		shop.linkedEntries = new GameObject[] {link.gameObject, restore.gameObject};
 		ClaimPromocodeButton claim = TestGame.Child(shop.gameObject, "Claim").AddComponent<ClaimPromocodeButton>();
 		claim.promocodeInput = TestGame.Child(shop.gameObject, "Code").AddComponent<UIInput>();
+		return shop;
+	}
+
+	/// <summary>
+	/// The store lists these products, each at 0.99 USD.
+	/// </summary>
+	public static void ListProducts(params string[] skuIds)
+	{
+		foreach (string skuId in skuIds)
+			InAppBilling.AddProduct(skuId, skuId, 0.99, "USD");
+	}
+
+	/// <summary>
+	/// Starts the game with the main menu scene as its file would hold it (the menus and the coin
+	/// shop) and brings it in; the coin shop is still closed.
+	/// </summary>
+	static CoinShopMenu StartMainMenu(string dataPath)
+	{
+		TestGame.Reset(dataPath);
+		GameObject scene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
+		UIController ui = scene.AddComponent<UIController>();
+		ui.bgFadePanel = TestGame.Child(scene, "BgFade").AddComponent<UIPanel>();
+		ui.defaultMenu = TestGame.Child(scene, "MainMenu").AddComponent<MenuBase>();
+		BuildCoinShop(scene);
 
 		TestGame.Launch();
 		MainController.instance.SetRootScene("Scenes/MainMenuScene");
@@ -99,6 +116,7 @@ public class CoinShopTests
 	public void CoinShopListsTheStoreProductsOrTheStoreAlert()
 	{
 		CoinShopMenu shop = StartMainMenu(TestGame.NewDataFolder());
+		ListProducts("coins_small", "coins_huge", "fish_doubler");
 		InAppBilling.AddProduct("coins_large", "150,000 Fish", 4.99, "EUR");
 		shop.uiController.ActivateMenu(shop);
 		Assert.True(shop.loadingAnimation.activeSelf);
@@ -108,17 +126,17 @@ public class CoinShopTests
 		Assert.False(shop.loadingAnimation.activeSelf);
 		Assert.True(shop.linkedEntries[0].activeSelf);
 		Transform grid = shop.coinShopEntryGrid.transform;
-		string[] kinds = {"Plain", "Plain", "BestValue", "Bundle", "Powerup"};
+		string[] kinds = {"Plain", "BestValue", "Bundle", "Powerup"};
 		for (int i = 0; i < kinds.Length; i++)
 			Assert.NotNull(grid.Find((10 + i) + "/" + kinds[i]));
-		Assert.Null(grid.Find("15"));
-		CoinShopEntry bestValue = grid.Find("12").GetComponent<CoinShopEntry>();
+		Assert.Null(grid.Find("14"));
+		CoinShopEntry bestValue = grid.Find("11").GetComponent<CoinShopEntry>();
 		Assert.Equal("4.99 EUR", bestValue.priceLabel.text);
 		Assert.Equal("150000", bestValue.coinsLabel.text);
 		Assert.Equal("coinpack_large", bestValue.iconSprite.spriteName);
 		Assert.Equal("0.99 USD", grid.Find("10").GetComponent<CoinShopEntry>().priceLabel.text);
-		Assert.True(grid.Find("13/Banner").gameObject.activeSelf);
-		Assert.Equal("Fish Doubler", grid.Find("14").GetComponent<PowerupShopEntry>().nameLabel.text);
+		Assert.True(grid.Find("12/Banner").gameObject.activeSelf);
+		Assert.Equal("Fish Doubler", grid.Find("13").GetComponent<PowerupShopEntry>().nameLabel.text);
 		Assert.Empty(EtceteraStandIn.alerts);
 
 		InAppBilling.failProductRequests = true;
@@ -133,10 +151,11 @@ public class CoinShopTests
 	{
 		string dataPath = TestGame.NewDataFolder();
 		CoinShopMenu shop = StartMainMenu(dataPath);
+		ListProducts("coins_large", "coins_huge");
 		Open(shop);
 		LocalPlayer player = MainController.instance.localPlayer;
 		int coins = player.coins;
-		Transform bundle = shop.coinShopEntryGrid.transform.Find("13");
+		Transform bundle = shop.coinShopEntryGrid.transform.Find("11");
 
 		Tap(bundle);
 		Assert.True(shop.uiController.isLoading);
@@ -158,7 +177,7 @@ public class CoinShopTests
 
 		Assert.False(Prefs.GetBool("purchasedBestValueCoins", false));
 		InAppBilling.MarkPaid("coins_large");
-		Tap(shop.coinShopEntryGrid.transform.Find("12"));
+		Tap(shop.coinShopEntryGrid.transform.Find("10"));
 		EngineHost.Step();
 		Assert.True(Prefs.GetBool("purchasedBestValueCoins", false));
 		AssertNoException();
@@ -172,6 +191,14 @@ public class CoinShopTests
 	public void RestoreGivesBackWhatWasPaidAndHidesItsRow()
 	{
 		CoinShopMenu shop = StartMainMenu(TestGame.NewDataFolder());
+		for (int visit = 0; visit < 2; visit++)
+		{
+			MainController.instance.SetRootScene("Scenes/IntroScene");
+			EngineHost.Step();
+			MainController.instance.SetRootScene("Scenes/MainMenuScene");
+			EngineHost.Step(3);
+		}
+		shop = MainController.instance.GetComponentInChildren<CoinShopMenu>(true);
 		InAppBilling.MarkPaid("fish_doubler");
 		Open(shop);
 		RestoreShopEntry restore = shop.GetComponentInChildren<RestoreShopEntry>(true);
@@ -184,6 +211,7 @@ public class CoinShopTests
 		Assert.False(shop.uiController.isLoading);
 		Assert.True(MainController.instance.localPlayer.OwnsItem(1015));
 		Assert.False(restore.gameObject.activeSelf);
+		Assert.Single(EngineHost.log, l => l == "Analytics event: RestorePurchaseSucceeded");
 
 		Reopen(shop);
 		Assert.False(restore.gameObject.activeSelf);

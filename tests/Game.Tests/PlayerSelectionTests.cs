@@ -84,8 +84,9 @@ public class PlayerSelectionTests
 		GameObject ui = TestGame.Child(root, "UI");
 		ui.AddComponent<UIRoot>();
 		UIController controller = ui.AddComponent<UIController>();
+		controller.bgFadePanel = TestGame.Child(ui, "BgFade").AddComponent<UIPanel>();
 		MenuBase notEnoughCoins = TestGame.Child(ui, "NotEnoughCoins").AddComponent<MenuBase>();
-		MenuBase coinShop = TestGame.Child(ui, "CoinShop").AddComponent<MenuBase>();
+		MenuBase coinShop = CoinShopTests.BuildCoinShop(ui);
 		scene.penguinUnlockedFeedPostMenu = TestGame.Child(ui, "FeedPost").AddComponent<FeedPostMenu>();
 		scene.penguinUnlockedFeedPostMenu.pengiunIconSprite = TestGame.Child(scene.penguinUnlockedFeedPostMenu.gameObject, "Icon").AddComponent<UISprite>();
 		PenguinSelectionMenu menu = Menu(ui, "SelectionMenu", notEnoughCoins, coinShop);
@@ -226,12 +227,12 @@ public class PlayerSelectionTests
 		Player.dailyReward.Claim();
 		PenguinDescription yellow = Penguin<YellowPenguinDescription>();
 		Player.lastSelectedPenguin = yellow;
-		OpenScene();
+		CoinShopTests.ListProducts("coins_large");
+		PlayerSelectionScene scene = OpenScene();
 
 		Assert.True(Find<Transform>("Like").gameObject.activeSelf);
 		Assert.False(Find<Transform>("Play").gameObject.activeSelf);
 		FacebookStandIn.user = new FacebookStandIn.User {id = "1"};
-		FacebookStandIn.session = new List<string>();
 		FacebookStandIn.likes.Add(Localization.instance.Get("MelvadexFacebookPageId"));
 		Tap("Like");
 		Assert.Single(EngineHost.openedUrls);
@@ -248,6 +249,10 @@ public class PlayerSelectionTests
 		Assert.False(Find<Transform>("Play").gameObject.activeSelf);
 		Tap("CoinShopButton");
 		Assert.True(Find<MenuBase>("CoinShop").gameObject.activeSelf);
+		InAppBilling.MarkPaid("coins_large");
+		Tap("10");
+		Assert.False(scene.IsPenguinLocked(Penguin<CatPenguinDescription>()));
+		Assert.False(scene.IsPenguinLocked(Penguin<NinjaPenguinDescription>()));
 		AssertNoException();
 	}
 

@@ -270,5 +270,15 @@ public class PowerupTests
 		RunScene.HitObstacle("Ink");
 		Assert.Equal(0, splats);
 		RunScene.AssertNoException();
+
+		main = RunScene.Start(true, () =>
+		{
+			player.AddItem(DescriptionDatabase.FindDescription<PowerupDescription>(1010).CreateItem());
+			MainGame.preselectedPowerups.Add(DescriptionDatabase.FindDescription<PowerupDescription>(1012));
+			player.AddItem(MainGame.preselectedPowerups[0].CreateItem());
+		});
+		Assert.False(main.IsInTutorial());
+		EngineHost.Step(300);
+		RunScene.AssertNoException();
 	}
 }

@@ -362,8 +362,9 @@ public class RunTests
 	public void AnExtraLifeRevivesThePlayer()
 	{
 		MainGame main = RunScene.Start(false, () => player.coins = 5000);
-		EngineHost.Step(30);
+		EngineHost.Step(100);
 		RunScene.DieToThePopup();
+		float fell = main.score;
 		RunScene.Click("UI/ExtraLife/Buy");
 		RunScene.EndAnimation("ExtraLifeAnimation");
 		Assert.Equal(3000, player.coins);
@@ -372,6 +373,8 @@ public class RunTests
 		Assert.False(main.playerController.IsDead());
 		Assert.Equal(main.currentTrackSection.startPoint.position, position);
 		Assert.IsType<MonsterChaseCamera>(main.cameraBehaviour);
+		EngineHost.Step();
+		Assert.True(main.score >= Mathf.Max(0f, fell - 20f), main.score + " after falling at " + fell);
 
 		EngineHost.Step(10);
 		RunScene.DieToThePopup();

@@ -1,4 +1,4 @@
-// Stands in for the store's billing service (the Android in-app billing plugin). It knows only its own state: the products a test gave it (else each product asked for, at the default price) and the purchases a test marked paid.
+// Stands in for the store's billing service (the Android in-app billing plugin). It knows only its own state: the products a test set up for it and the purchases a test marked paid.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,8 +47,6 @@ public static class InAppBilling
 	public static bool billingSupported = true;
 	public static bool failProductRequests;
 	public static bool failUnpaidPurchases;
-	public static double defaultPrice = 0.99;
-	public static string defaultCurrencyCode = "USD";
 
 	private static Dictionary<string, InAppBillingProduct> products = new Dictionary<string, InAppBillingProduct>();
 	private static List<InAppBillingPurchase> purchases = new List<InAppBillingPurchase>();
@@ -56,7 +54,7 @@ public static class InAppBilling
 	private static int orderCount;
 
 	/// <summary>
-	/// A test's call: the store lists this product.
+	/// A test's call: the store lists this product; it lists no other.
 	/// </summary>
 	public static void AddProduct(string productId, string title, double price, string currencyCode)
 	{
@@ -136,11 +134,10 @@ public static class InAppBilling
 		foreach(string productId in productIds)
 		{
 			InAppBillingProduct product;
-			if(!products.TryGetValue(productId, out product))
+			if(products.TryGetValue(productId, out product))
 			{
-				product = CreateProduct(productId, productId, defaultPrice, defaultCurrencyCode);
+				result.Add(product);
 			}
-			result.Add(product);
 		}
 		StandInCallbacks.Enqueue(() => { if(queryProductsSucceededEvent != null) queryProductsSucceededEvent(result); });
 	}
