@@ -28,7 +28,7 @@ public class CoinShopTests
 	/// The store manager and the coin shop with its rows, link, restore and promo-code parts, as a
 	/// scene file holds them under its menus' parent.
 	/// </summary>
-	public static CoinShopMenu BuildCoinShop(GameObject ui)
+	internal static CoinShopMenu BuildCoinShop(GameObject ui)
 	{
 		ui.AddComponent<IAPManager>();
 		CoinShopMenu shop = TestGame.Child(ui, "CoinShop").AddComponent<CoinShopMenu>();
@@ -57,7 +57,7 @@ public class CoinShopTests
 	/// <summary>
 	/// The store lists these products, each at 0.99 USD.
 	/// </summary>
-	public static void ListProducts(params string[] skuIds)
+	internal static void ListProducts(params string[] skuIds)
 	{
 		foreach (string skuId in skuIds)
 			InAppBilling.AddProduct(skuId, skuId, 0.99, "USD");
