@@ -247,8 +247,8 @@ public class FacebookAccess {
 	}
 
 	/// <summary>
-	/// Set by both login methods and cleared by either login callback. Session-opened events that
-	/// arrive while it is false are ignored.
+	/// Set by both login methods and by Ensure*Permissions, and cleared by either login callback.
+	/// Session-opened events that arrive while it is false are ignored.
 	/// </summary>
 	private static bool logginIn;
 	public static void Login() {
@@ -333,6 +333,7 @@ public class FacebookAccess {
 		} else if (!HasSessionPermissions(publishPermissions)) {
 			ReauthorizeWithPublishPermissions(publishPermissions);
 		} else {
+			logginIn = true;
 			OnLoginSucceeded(); // we already have the correct permissions
 		}
 	}
@@ -343,6 +344,7 @@ public class FacebookAccess {
 		} else if (!HasSessionPermissions(readPermissions)) {
 			ReauthorizeWithReadPermissions(readPermissions);
 		} else {
+			logginIn = true;
 			OnLoginSucceeded(); // we already have the correct permissions
 		}
 	}
@@ -388,6 +390,12 @@ public class FacebookAccess {
 
 	public static void Logout() {
 		FacebookAndroid.logout();
+		userId = null;
+		userFirstName = null;
+		userLastName = null;
+		userGender = null;
+		userAgeRange = null;
+		userPictureUrl = null;
 	}
 
 
@@ -471,7 +479,7 @@ public class FacebookAccess {
 	}
 
 	/// <summary>
-	/// Cached. Once userId is set, no request is made and the handler gets true at once. Fields
+	/// Cached until Logout. Once userId is set, no request is made and the handler gets true at once. Fields
 	/// absent from a response become null.
 	/// </summary>
 	public static void GetBasicInfo(Action<bool, string> completionHandler = null) {

@@ -32,6 +32,7 @@ public class FeedPostMenu : MenuBase {
 		#if SUPERPENGUIN_LOGGING_ON
 		DebugOverlay.Log("FeedPostMenu: OnPublishComplete " + ((error == null || error == "") ? "Success" : error) + ((obj != null) ? (", message post: " + obj.ToString()) : ".") );
 		#endif
+		OnComplete(error, obj);
 	}
 
 	public void OnComplete(string error, object obj){

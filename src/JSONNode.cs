@@ -136,17 +136,19 @@ public abstract class JSONNode
 			{
 				if(fieldValue is string)
 				{
-					// Strings are quoted but not escaped, so quotes or backslashes inside them
-					// produce invalid JSON.
-					s.Append("\"" + fieldValue.ToString() + "\"");
+					// Quoted and escaped, so quotes, backslashes and newlines read back.
+					s.Append(System.Text.Json.JsonSerializer.Serialize((string)fieldValue));
 				}
 				else
 				{
-					s.Append(fieldValue.ToString());
+					s.Append(fieldValue is bool ? fieldValue.ToString().ToLower() : fieldValue.ToString());
 				}
 			}
+			else
+			{
+				s.Append("null");
+			}
 			
-			// Null non-node values write just the key, leaving "key": with no value.
 			if(field != fields[fields.Length-1])
 			{
 				s.Append(",");

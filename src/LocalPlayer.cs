@@ -122,9 +122,8 @@ public class LocalPlayer : Savable {
 	
 	public bool PurchaseItem( BaseItem item, int overrideCost ){
 		if( item.description.IsPurchasable() ){
-			if( CanAffordCoins( overrideCost ) ){
-				// Coins are taken before AddItem, and AddItem may drop an item at its limit, so
-				// coins can be spent with nothing added.
+			// An item at its limit is not bought, as AddItem would drop it after the coins are taken.
+			if( CanAffordCoins( overrideCost ) && ( item.description.limitCount == 0 || IsItemCountLessThan( item.description, item.description.limitCount ) ) ){
 				coins -= overrideCost;
 				AddItem( item );
 				return true;
@@ -149,6 +148,7 @@ public class LocalPlayer : Savable {
 	public bool RemoveItem( BaseItem item ){
 		if( ownedItems.Contains( item ) ){
 			ownedItems.Remove( item );
+			usedItems.Remove( item );
 			return true;
 		}
 		return false;

@@ -87,9 +87,8 @@ namespace Achievements
         {
             foreach (string url in completedAchievementUrls)
             {
-                // This matches by substring, so for example an id of "1" would also match a url
-                // that contains "achievement12".
-                if (url.Contains("achievement" + achievementId))
+                // The url ends with the id, so an id of "1" does not match "achievement12".
+                if (url.EndsWith("achievement" + achievementId))
                 {
                     return true;
                 }

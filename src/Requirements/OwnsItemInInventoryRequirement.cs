@@ -15,6 +15,7 @@ namespace Requirements
 		public OwnsItemInInventoryRequirement(Description itemDescription) 
 		{
 			this._itemDescription = itemDescription;
+			this.itemDescriptionId = itemDescription.id;
 		}
 
 		public OwnsItemInInventoryRequirement()
@@ -44,8 +45,6 @@ namespace Requirements
 
 		public override bool IsSatisfied (LevelContext levelContext)
 		{
-			// The check uses itemDescriptionId and not the description. A requirement built only
-			// from a Description therefore checks id 0.
 			return MainGame.instance.HasCollectedItem( itemDescriptionId ) || MainController.instance.localPlayer.OwnsItem( itemDescriptionId );
 		}
 		#endregion

@@ -32,6 +32,7 @@ namespace Requirements
 		public override void InitializeFromXml (XmlElement element)
 		{
 			base.InitializeFromXml (element);
+			type = ParseRequirementGroupTypeXmlAttribute( element, "type", type );
 			
 			// Non-element nodes such as comments and text are skipped. Element names with no
 			// mapping to a Requirement are silently dropped.

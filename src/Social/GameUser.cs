@@ -57,6 +57,7 @@ namespace Social {
                 profileImage = www.texture;
                 OnProfileImageLoaded ();
             }
+            www.Dispose ();
         }
 
         public event Action<GameUser> profileImageLoaded;

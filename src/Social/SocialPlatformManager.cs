@@ -211,7 +211,7 @@ namespace Social {
                 }
             }
             // report immediately if possible, otherwise will be reported when leaderboard is ready
-            if (gameScoreReporter != null && IsLeaderboardReady (leaderboard)) {
+            if (gameScoreReporter != null && !gameScoreReporter.inTransit && IsLeaderboardReady (leaderboard)) {
                 gameScoreReporter.Report ();
             }
         }

@@ -22,6 +22,10 @@ namespace Utils
 				Hashtable hashTable = jsonObject as Hashtable;
 				if(hashTable.ContainsKey(propertyKey))
 					return hashTable[propertyKey] as string;
+				foreach(var value in hashTable.Values){
+					string result = getFirstProperty(value, propertyKey);
+					if(result != null) return result;
+				}
 			} else if(jsonObject is ArrayList){
 				ArrayList arrayList = jsonObject as ArrayList;		
 				foreach(var element in arrayList){

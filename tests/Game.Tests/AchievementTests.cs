@@ -161,6 +161,7 @@ public class AchievementTests
 	{
 		string dataPath = TestGame.NewDataFolder();
 		MainController controller = TestGame.Start(dataPath);
+		UsePowerupEvent.Dispatch(dispatcher, DescriptionDatabase.FindDescription<Powerups.PowerupDescription>(1009));
 		GameOver(1234.5f, 0, 7);
 
 		GameUser local = controller.socialPlatformManager.localGameUser;
@@ -171,9 +172,11 @@ public class AchievementTests
 		TestGame.Reset(dataPath);
 		FacebookStandIn.user = new FacebookStandIn.User {id = "42", firstName = "Ann", permissions = {"email", "user_friends", "publish_actions"}};
 		FacebookStandIn.session = new List<string>(FacebookStandIn.user.permissions);
+		FacebookStandIn.achievements.Add(controller.facebookOpenGraphObjectURL + "achievement54100");
 		TestGame.Launch();
 		EngineHost.Step(10);
 		Assert.Equal(1234, FacebookStandIn.scores["42"]);
+		Assert.Contains(controller.facebookOpenGraphObjectURL + "achievement5410", FacebookStandIn.achievements);
 		Assert.DoesNotContain(EngineHost.log, l => l.StartsWith("Exception"));
 	}
 

@@ -61,4 +61,26 @@ public class PlayerTests
 		Assert.Equal(fishProgress, player.achievementManager.achievements.Single(achievement => achievement is CollectFishAchievement).percentCompleted);
 		Assert.DoesNotContain(EngineHost.log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
 	}
+
+	[Fact]
+	public void AnItemAtItsLimitIsNotBoughtAndARefundedWornOneStaysGoneAfterASave()
+	{
+		string dataPath = TestGame.NewDataFolder();
+		MainController controller = TestGame.Start(dataPath);
+		LocalPlayer player = controller.localPlayer;
+		player.coins = 5000;
+		Description cap = DescriptionDatabase.FindDescription(3202);
+		BaseItem worn = cap.CreateItem();
+		Assert.True(player.PurchaseItem(worn));
+		Assert.False(player.PurchaseItem(cap));
+		Assert.Equal(3500, player.coins);
+
+		player.AddUsedItem(worn);
+		Assert.True(player.RefundItem(worn));
+		controller.SaveGame();
+
+		player = TestGame.Start(dataPath).localPlayer;
+		Assert.Equal(5000, player.coins);
+		Assert.False(player.OwnsItem(cap) || player.IsItemUsed(cap));
+	}
 }

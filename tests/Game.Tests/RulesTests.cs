@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using GameEvents;
+using Requirements;
 using UnityEngine;
 using Xunit;
 
@@ -69,5 +71,37 @@ public class RulesTests
 		Assert.Equal(new[] {"once", "always", "always"}, heard);
 		dispatcher.RemoveEventListener(always);
 		Assert.False(dispatcher.HasEventListeners<GameStartEvent>());
+	}
+
+	[Fact]
+	public void JsonNodesWriteJsonThatReadsBackAndNestedKeysAreFound()
+	{
+		FacebookScoresJSONPictureDataNode picture = new FacebookScoresJSONPictureDataNode {url = "say \"hi\" \\ \n", is_silhouette = true};
+		FacebookScoresJSONUserNode user = new FacebookScoresJSONUserNode {id = "7", picture = new FacebookScoresJSONPictureNode {data = picture}};
+		FacebookScoresJSONUserNode read = new FacebookScoresJSONUserNode();
+		read.Initialize(global::MiniJSON.Json.Deserialize("{" + user.ToJSONString() + "}"));
+
+		Assert.Equal("7", read.id);
+		Assert.Equal(picture.url, read.picture.data.url);
+		Assert.True(read.picture.data.is_silhouette);
+		Utils.JSONUtils utils = new Utils.JSONUtils();
+		Assert.Equal("x", utils.getFirstProperty(utils.DecodeJsonString("{\"a\":[{\"b\":{\"c\":\"x\"}}]}"), "c"));
+	}
+
+	[Fact]
+	public void AnOrGroupFromXmlNeedsOneRequirementAndAnItemRequirementChecksItsItem()
+	{
+		MainGame main = RunScene.Start();
+		XmlDocument document = new XmlDocument();
+		document.LoadXml("<requirements type='or'><AtLeastDistance distance='100000'/><OwnsItemInInventory itemId='3202'/></requirements>");
+		RequirementGroup group = new RequirementGroup();
+		group.InitializeFromXml(document.DocumentElement);
+		Description cap = DescriptionDatabase.FindDescription(3202);
+		Assert.False(group.IsSatisfied(main.levelContext));
+
+		RunScene.player.AddItem(cap.CreateItem());
+		Assert.True(group.IsSatisfied(main.levelContext));
+		Assert.True(new OwnsItemInInventoryRequirement(cap).IsSatisfied(main.levelContext));
+		Assert.False(new NotOwnsItemInInventoryRequirement(cap).IsSatisfied(main.levelContext));
 	}
 }

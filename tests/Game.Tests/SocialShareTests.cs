@@ -139,6 +139,37 @@ public class SocialShareTests
 	}
 
 	[Fact]
+	public void ConnectWithTheRightsAnswersAtOnceAndAfterALogoutReadsTheNewAccount()
+	{
+		string dataPath = Reset();
+		GiveAccount(dataPath, 700);
+		SignIn();
+		TestGame.Launch();
+		GameObject ui = new GameObject("UI");
+		ui.AddComponent<UIController>();
+		MenuBase connectMenu = Add<MenuBase>(ui, "ConnectMenu");
+		GameObject button = Add<ConnectToFacebookButton>(connectMenu.gameObject, "ConnectButton").gameObject;
+		EngineHost.Step(6);
+		Assert.Equal("Pat", FacebookAccess.userFirstName);
+		List<bool> answers = new List<bool>();
+		FacebookAccess.loginEvent += (success, error) => answers.Add(success);
+
+		UICamera.Notify(button, "OnClick", null);
+		FacebookAccess.EnsureReadPermissions(FacebookAccess.MIN_READ_PERMISSIONS);
+		Assert.Equal(new[] {true, true}, answers);
+
+		FacebookAccess.Logout();
+		FacebookStandIn.user = Account("4", "Max", null);
+		FacebookStandIn.user.permissions.AddRange(new string[] {"email", "user_friends", "publish_actions"});
+		connectMenu.Activate();
+		UICamera.Notify(button, "OnClick", null);
+		EngineHost.Step(4);
+		Assert.Equal(new[] {true, true, true}, answers);
+		Assert.Equal("Max", FacebookAccess.userFirstName);
+		AssertNoException();
+	}
+
+	[Fact]
 	public void FriendMarkerShowsTheNextFriendAheadAndPassesThem()
 	{
 		string dataPath = Reset();
