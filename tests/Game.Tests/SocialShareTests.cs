@@ -9,7 +9,7 @@ public class SocialShareTests
 {
 	/// <summary>
 	/// Resets the engine and the services, and the Facebook wrapper's static state as a new
-	/// process has it (its login event and cached user, which the game's own code never clears).
+	/// process has it (its login event and cached user).
 	/// </summary>
 	static string Reset()
 	{
