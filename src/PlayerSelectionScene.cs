@@ -271,6 +271,8 @@ public class PlayerSelectionScene : MonoBehaviour
 			iTween.Stop(targetCamera.gameObject);
 			
 			lastDragMousePosition = Input.mousePosition;
+			// A press without a drag must not reuse the speed of an earlier flick.
+			dragSpeed = Vector3.zero;
 		}
 		else
 		{

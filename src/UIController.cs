@@ -122,14 +122,15 @@ public class UIController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts from 0, so only menus above 0 on Z are considered; with none it returns 0.
+    /// Starts from 0, so only menus below 0 on Z (in front) are considered, but the excluded one;
+    /// with none it returns 0.
     /// </summary>
-    private float GetTopMenuZ() {
+    private float GetTopMenuZ(MenuBase excludedMenu = null) {
         float z = 0;
         foreach (MenuBase menuBase in menus) {
-            if (menuBase.gameObject.activeSelf) {
+            if (menuBase.gameObject.activeSelf && menuBase != excludedMenu) {
                 float menuZ = menuBase.transform.position.z;
-                if (menuZ > z)
+                if (menuZ < z)
                     z = menuZ;
             }
         }
@@ -138,8 +139,8 @@ public class UIController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Of the active menus whose fadeBackground matches, returns the one with the greatest Z above
-    /// 0, or null.
+    /// Of the active menus whose fadeBackground matches, returns the one with the lowest Z below 0,
+    /// that is the one in front, or null.
     /// </summary>
     private MenuBase GetTopMenu(bool fadeBackground) {
         float z = 0;
@@ -148,7 +149,7 @@ public class UIController : MonoBehaviour {
         foreach (MenuBase menuBase in menus) {
             if (menuBase.gameObject.activeSelf) {
                 float menuZ = menuBase.transform.position.z;
-                if (menuZ > z && menuBase.fadeBackground == fadeBackground) {
+                if (menuZ < z && menuBase.fadeBackground == fadeBackground) {
                     z = menuZ;
                     topMenu = menuBase;
                 }
@@ -161,8 +162,8 @@ public class UIController : MonoBehaviour {
     public void FadeMenuBackground(MenuBase menuBase) {
         // Update menu position on Z (Z is used to sort history)
         Vector3 pos = menuBase.transform.position;
-        // Example: with active menus at Z 0 and 3, the new menu goes to 2.
-        pos.z = GetTopMenuZ() - 1;
+        // Example: with active menus at Z 0 and -1, the new menu goes to -2.
+        pos.z = GetTopMenuZ(menuBase) - 1;
         menuBase.transform.position = pos;
 
         // Place the background fade behind menu
@@ -186,7 +187,7 @@ public class UIController : MonoBehaviour {
 
     private void ShowBgFadePanelAtTop() {
         float pos = GetTopMenuZ();
-        // Half a unit below the highest menu Z.
+        // Half a unit in front of the frontmost menu Z.
         ShowBgFadePanelAtZ(pos - 0.5f);
     }
 

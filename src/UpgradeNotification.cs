@@ -20,11 +20,13 @@ public class UpgradeNotification : MonoBehaviour {
 	private void OnEnable(){
 		if(started){
 			int affordableUpgrades = MainController.instance.localPlayer.upgradeGroup.GetAffordableUpgradeCount();
+			// The widgets are hidden, not this object, so OnEnable still runs when the parent is
+			// enabled again.
+			foreach(UIWidget widget in GetComponentsInChildren<UIWidget>(true)) {
+				widget.enabled = affordableUpgrades > 0;
+			}
 			if(affordableUpgrades > 0) {
-				gameObject.SetActive(true);
 				label.text = affordableUpgrades.ToString();
-			} else {
-				gameObject.SetActive(false);
 			}
 		}
 	}

@@ -45,10 +45,9 @@ namespace Utils
 				if(value >= 0 && value < pooledObjects.Count)
 				{
 					//Destroy all extra objects
-					var removeCount = pooledObjects.Count - value;
-					// The bound is fixed before the loop, e.g. Count 5 and value 2 gives
-					// removeCount 3 and removes indices 4, 3 and 2.
-					for(int i=pooledObjects.Count-1; i>=pooledObjects.Count-removeCount; i--)
+					// The bound is the new limit, which the removals do not move, e.g. Count 5 and
+					// value 2 removes indices 4, 3 and 2.
+					for(int i=pooledObjects.Count-1; i>=value; i--)
 					{
 						DestroyObject(pooledObjects[i]);
 						pooledObjects.RemoveAt(i);

@@ -152,15 +152,20 @@ public class CoinShopTests
 		string dataPath = TestGame.NewDataFolder();
 		CoinShopMenu shop = StartMainMenu(dataPath);
 		ListProducts("coins_large", "coins_huge");
+		shop.fadeBackground = true;
 		Open(shop);
 		LocalPlayer player = MainController.instance.localPlayer;
 		int coins = player.coins;
 		Transform bundle = shop.coinShopEntryGrid.transform.Find("11");
+		Transform fade = shop.uiController.bgFadePanel.transform;
 
+		// The loading fade covers the shop (lower Z is in front), then goes back behind it.
 		Tap(bundle);
 		Assert.True(shop.uiController.isLoading);
+		Assert.True(fade.position.z < shop.transform.position.z);
 		EngineHost.Step();
 		Assert.False(shop.uiController.isLoading);
+		Assert.True(fade.gameObject.activeSelf && shop.transform.position.z < fade.position.z);
 		Assert.Equal(coins, player.coins);
 		Assert.False(player.OwnsItem(2006));
 		Assert.Empty(EtceteraStandIn.alerts);

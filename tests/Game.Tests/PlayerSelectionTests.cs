@@ -171,6 +171,12 @@ public class PlayerSelectionTests
 		scene.SendMessage("OnPress", false);
 		EngineHost.Step(40);
 		Assert.Same(lineup[index - 2], Player.lastSelectedPenguin);
+
+		// A later tap, with no drag, keeps the penguin.
+		scene.SendMessage("OnPress", true);
+		scene.SendMessage("OnPress", false);
+		EngineHost.Step(40);
+		Assert.Same(lineup[index - 2], Player.lastSelectedPenguin);
 		AssertNoException();
 
 		EngineHost.PauseApplication(true);

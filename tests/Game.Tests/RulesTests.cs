@@ -52,6 +52,21 @@ public class RulesTests
 	}
 
 	[Fact]
+	public void APoolCutBelowItsCountKeepsTheNewLimit()
+	{
+		TestGame.Start(TestGame.NewDataFolder());
+		Utils.GameObjectPool pool = new Utils.GameObjectPool(new GameObject("Effect"), -1);
+		List<GameObject> effects = new List<GameObject>();
+		for (int i = 0; i < 5; i++)
+			effects.Add(pool.BorrowObject());
+		effects.ForEach(pool.ReturnObject);
+
+		pool.maxPoolObjects = 2;
+		EngineHost.Step();
+		Assert.Equal(2, effects.FindAll(e => e != null).Count);
+	}
+
+	[Fact]
 	public void AListenerMayRemoveItselfWhileItsEventIsSent()
 	{
 		EventDispatcher dispatcher = new EventDispatcher();

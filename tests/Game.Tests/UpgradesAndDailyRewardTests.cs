@@ -40,6 +40,14 @@ public class UpgradesAndDailyRewardTests
 		Assert.Equal(1000, MainController.instance.localPlayer.coins);
 		Assert.Equal(1, row.upgrade.level);
 
+		// Lower Z is in front: the pop-up is in front of the fade, the fade in front of the upgrades
+		// screen; once the pop-up closes, the fade stays behind the screen.
+		float upgradesZ = scene.Find("UpgradesMenu").position.z;
+		Transform fade = scene.Find("BgFade");
+		Assert.True(scene.Find("NotEnoughCoins").position.z < fade.position.z && fade.position.z < upgradesZ);
+		scene.Find("NotEnoughCoins").GetComponent<MenuBase>().BackToPreviousMenu();
+		Assert.True(fade.gameObject.activeSelf && upgradesZ < fade.position.z && fade.position.z < scene.Find("MainMenu").position.z);
+
 		// At the top level the row shows its fully upgraded text and nothing more is bought.
 		MainController.instance.localPlayer.coins = 20000;
 		for(int i = 0; i < 3; i++)
@@ -69,15 +77,23 @@ public class UpgradesAndDailyRewardTests
 	public void UpgradeBadgeShowsAffordableUpgrades()
 	{
 		Transform scene = StartWithUpgradesScreen(TestGame.NewDataFolder(), 450);
-		GameObject badge = scene.Find("MainMenu/UpgradeButton/Badge").gameObject;
-		Assert.True(badge.activeSelf);
-		Assert.Equal("5", badge.GetComponentInChildren<UILabel>().text);
+		UILabel badge = scene.Find("MainMenu/UpgradeButton/Badge").GetComponentInChildren<UILabel>();
+		Func<bool> shown = () => badge.enabled && badge.gameObject.activeInHierarchy;
+		Assert.True(shown());
+		Assert.Equal("5", badge.text);
 
 		MainController.instance.localPlayer.coins = 300;
 		MenuBase mainMenu = scene.Find("MainMenu").GetComponent<MenuBase>();
 		mainMenu.Deactivate();
 		mainMenu.Activate();
-		Assert.False(badge.activeSelf);
+		Assert.False(shown());
+
+		// Fish earned later show on the badge the next time the menu opens.
+		MainController.instance.localPlayer.coins = 450;
+		mainMenu.Deactivate();
+		mainMenu.Activate();
+		Assert.True(shown());
+		Assert.Equal("5", badge.text);
 	}
 
 	[Fact]
@@ -141,6 +157,7 @@ public class UpgradesAndDailyRewardTests
 		GameObject scene = TestGame.RegisterPrefab("Scenes/MainMenuScene");
 		scene.AddComponent<IAPManager>();
 		UIController uiController = scene.AddComponent<UIController>();
+		uiController.bgFadePanel = TestGame.Child(scene, "BgFade").AddComponent<UIPanel>();
 		uiController.defaultMenu = TestGame.Child(scene, "MainMenu").AddComponent<MenuBase>();
 		UpgradeButton button = TestGame.Child(uiController.defaultMenu.gameObject, "UpgradeButton").AddComponent<UpgradeButton>();
 		GameObject badge = TestGame.Child(button.gameObject, "Badge");
@@ -148,10 +165,12 @@ public class UpgradesAndDailyRewardTests
 		Label(badge, "Count");
 
 		UpgradesMenu menu = TestGame.Child(scene, "UpgradesMenu").AddComponent<UpgradesMenu>();
+		menu.fadeBackground = true;
 		button.upgradeMenu = menu;
 		menu.upgradeEntryGrid = TestGame.Child(menu.gameObject, "Grid").AddComponent<Grid>();
 		menu.upgradeDraggablePanel = TestGame.Child(menu.gameObject, "Panel").AddComponent<UIDraggablePanel>();
 		menu.notEnoughCoinsMenu = TestGame.Child(scene, "NotEnoughCoins").AddComponent<MenuBase>();
+		menu.notEnoughCoinsMenu.fadeBackground = true;
 
 		PowerupShopEntry powerupEntry = TestGame.RegisterPrefab("PowerupEntry").AddComponent<PowerupShopEntry>();
 		powerupEntry.nameLabel = Label(powerupEntry.gameObject, "Name");
