@@ -47,8 +47,8 @@ public class AchievementEntryPanel : MonoBehaviour {
                 prefab = achievementCompleteEntryPrefab;
             
 			GameObject achievementEntryGO = GameObjectUtils.InstantiateGameObject(prefab, achievementEntryGrid.transform);
-			// Names entries 0, 1, 2 in achievement order; the grid sorts children by name.
-			achievementEntryGO.name = (i++).ToString();
+			// Names entries 000, 001, 002 in achievement order; the grid sorts children by name.
+			achievementEntryGO.name = (i++).ToString("D3");
            	AchievementEntry achievementEntry = achievementEntryGO.GetComponent<AchievementEntry>();
             achievementEntry.achievement = achievement;
         }

@@ -15,8 +15,9 @@ public class AlwaysFaceUp : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(thisTransform.up != Vector3.up){
-			// Setting up changes forward, so forward is saved first and restored afterwards.
+			// Setting up changes forward, so forward is saved first, levelled and restored afterwards.
 			Vector3 tempForward = thisTransform.forward;
+			tempForward.y = 0;
 			thisTransform.up = Vector3.up;
 			thisTransform.forward = tempForward;
 		}

@@ -59,7 +59,7 @@ public class BuyPenguinButton : PurchaseMenuElement
                 MainController.instance.localPlayer.PurchaseItem(this.penguinDescription);
                 SendMessageUpwards("OnPenguinUnlocked", this.penguinDescription, SendMessageOptions.DontRequireReceiver); 
 
-                if(this.purchaseMenuBase.defaultBuyAudioClip != null)
+                if(this.purchaseMenuBase != null && this.purchaseMenuBase.defaultBuyAudioClip != null)
                 {
                     NGUITools.PlaySound(this.purchaseMenuBase.defaultBuyAudioClip);
                 }

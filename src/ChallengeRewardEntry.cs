@@ -9,6 +9,7 @@ public class ChallengeRewardEntry : MonoBehaviour {
 	
 	private ChallengeRewardItem rewardItem;
 	private bool claimed;
+	private string defaultSpriteName;
 
 	public void SetChallengeRewardItem(ChallengeRewardItem rewardItem, bool claimed) {
 		this.rewardItem = rewardItem;
@@ -39,10 +40,10 @@ public class ChallengeRewardEntry : MonoBehaviour {
 			GameObjectUtils.AttachGameObjectToParent(rewardGO.transform, iconContainer, true);
 		}
 		
-		// The background changes only toward claimed; it is never reset in this class.
-		if (claimed) {
-			bgSprite.spriteName = completedSpriteName;
-		}
+		// The background shows the completed sprite while claimed, else the sprite it had first.
+		if (defaultSpriteName == null)
+			defaultSpriteName = bgSprite.spriteName;
+		bgSprite.spriteName = claimed ? completedSpriteName : defaultSpriteName;
 	}
 
 	private void RemoveIcon () {

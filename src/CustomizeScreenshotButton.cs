@@ -65,5 +65,6 @@ public class CustomizeScreenshotButton : MenuElement
         Texture2D screenShot = CaptureScreenshot(cameras);
         var pngData = screenShot.EncodeToPNG();
         System.IO.File.WriteAllBytes(path, pngData);
+        Destroy(screenShot);
     }
 }

@@ -29,7 +29,7 @@ public class ExtraLifePopupMenuBuyButton : PurchaseMenuElement
 				menuBase.Deactivate();
 				MainGame.instance.OnExtraLifePopupCompleted();
 				
-				if (purchaseMenuBase.defaultBuyAudioClip != null)
+				if (purchaseMenuBase != null && purchaseMenuBase.defaultBuyAudioClip != null)
 					NGUITools.PlaySound(purchaseMenuBase.defaultBuyAudioClip);
 				
 				// Distance is snapped to steps of 100 so that analytics groups similar runs

@@ -121,7 +121,7 @@ public class GameOverMenu : MenuBase
 		}
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 		if (screenshotTexture != null)
 		{

@@ -87,7 +87,8 @@ public class ClothingItemEntry : PurchaseMenuElement
             nameLabel.text = LocalizationUtils.Get(clothingItemDescription.name);
             costLabel.text = clothingItemDescription.cost.ToString();
             
-            // Creates a new icon on every Refresh, and OnEnable also calls Refresh.
+            // Replaces the icon on every Refresh, and OnEnable also calls Refresh.
+            GameObjectUtils.DestroyAllChildren(iconContainer);
             var iconGameObject = GameObjectDatabase.instance.InstantiateGameObject(clothingItemDescription.iconName);
             if (iconGameObject != null) {
                 GameObjectUtils.AttachGameObjectToParent(iconGameObject.transform, iconContainer, true);

@@ -60,8 +60,8 @@ namespace Utils
 				break;
 			};
 			
-			// if we found at least one token
-			if(sub.Length == 0)
+			// if we found no token
+			if(next == 0)
 				return result;
 
 			// append the rest of the string to the end

@@ -142,11 +142,11 @@ public class AchievementTests
 		EngineHost.Step(2);
 
 		Assert.Equal(12, grid.transform.childCount);
-		AchievementEntry rocket = grid.transform.Find("9").GetComponent<AchievementEntry>();
+		AchievementEntry rocket = grid.transform.Find("009").GetComponent<AchievementEntry>();
 		Assert.Null(rocket.completePercentageLabel);
 		Assert.Equal("You rode a rocket.", rocket.descriptionLabel.text);
 		Assert.Equal("achievement_rocket", rocket.iconSprite.spriteName);
-		AchievementEntry runs = grid.transform.Find("2").GetComponent<AchievementEntry>();
+		AchievementEntry runs = grid.transform.Find("002").GetComponent<AchievementEntry>();
 		Assert.Equal("Keep Running", runs.nameLabel.text);
 		Assert.Equal("Finish 10 runs.", runs.descriptionLabel.text);
 		Assert.Equal("10%", runs.completePercentageLabel.text);
