@@ -12,7 +12,7 @@ namespace Achievements
             OnAchievementsLoaded(true);
         }
 
-        public override float GetProgress(string achivementId)
+        public override float GetProgress(string achievementId)
         {
             return 0.0f;
         }
