@@ -25,10 +25,10 @@ namespace Powerups
 		/// </summary>
 		public override bool TryToApplyPowerup(MonsterController playerController)
 		{
-			RocketPowerup component = playerController.GetComponent<RocketPowerup>();
-			if (component != null && component.enabled)
+			RocketPowerup rocketPowerup = playerController.GetComponent<RocketPowerup>();
+			if (rocketPowerup != null && rocketPowerup.enabled)
 			{
-				component.flyDistance += this.defaultDistance;
+				rocketPowerup.flyDistance += this.defaultDistance;
 				return true;
 			}
 			return false;
