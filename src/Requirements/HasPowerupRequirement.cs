@@ -23,10 +23,10 @@ namespace Requirements
 		public override void InitializeFromXml(XmlElement element)
 		{
 			base.InitializeFromXml(element);
-			string powerupTypeTypeName = ParseStringXmlAttribute(element, "powerup", null);
+			string powerupTypeName = ParseStringXmlAttribute(element, "powerup", null);
 			// The "powerup" attribute is resolved with Type.GetType, which needs a type name that
 			// resolves from this assembly's context.
-			this.powerupType = Type.GetType(powerupTypeTypeName);
+			this.powerupType = Type.GetType(powerupTypeName);
 		}
 		
 		public override bool IsSatisfied(LevelContext levelContext)
