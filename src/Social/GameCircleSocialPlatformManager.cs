@@ -17,7 +17,7 @@ public class GameCircleSocialPlatformManager : SocialPlatformManager {
     /// Counts leaderboard score requests that have finished, whether they succeeded or failed, so
     /// the handlers can be removed once every leaderboard has answered.
     /// </summary>
-    int loadedLeaderboard = 0;
+    int loadedLeaderboardCount = 0;
 
     public GameCircleSocialPlatformManager() {
 
@@ -104,7 +104,7 @@ public class GameCircleSocialPlatformManager : SocialPlatformManager {
         AGSLeaderboardsClient.RequestLocalPlayerScoreSucceededEvent += OnRequestLocalPlayerScoreSucceeded;
         AGSLeaderboardsClient.RequestLocalPlayerScoreFailedEvent += OnRequestLocalPlayerScoreFailed;
         // Reset before the requests go out, so a repeated load counts from zero again.
-        loadedLeaderboard = 0;
+        loadedLeaderboardCount = 0;
 		foreach (LeaderboardDescription leaderboard in leaderboards ) {
             AGSLeaderboardsClient.RequestLocalPlayerScore (leaderboard.id.ToString (), LeaderboardScope.GlobalAllTime);
 		}	
@@ -130,9 +130,9 @@ public class GameCircleSocialPlatformManager : SocialPlatformManager {
 
     private void OnLoadLeaderboardCompleted (LeaderboardDescription leaderboard) {   
         OnLeaderboardLoaded (leaderboard, true);
-        loadedLeaderboard++;
+        loadedLeaderboardCount++;
         // With no registered leaderboards no callback ever arrives, so the handlers stay attached.
-        if (loadedLeaderboard >= leaderboards.Count) {
+        if (loadedLeaderboardCount >= leaderboards.Count) {
             AGSLeaderboardsClient.RequestLocalPlayerScoreSucceededEvent -= OnRequestLocalPlayerScoreSucceeded;
             AGSLeaderboardsClient.RequestLocalPlayerScoreFailedEvent -= OnRequestLocalPlayerScoreFailed;
         }
