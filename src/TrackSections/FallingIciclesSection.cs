@@ -30,15 +30,15 @@ namespace TrackSections {
             icicles.AddRange (GameObjectUtils.FindChildrenWithName (gameObject, "icicle", TransformSearchType.DescendantsOnly));
 
             // Chance that any icicle falls here at all; 1 means always.
-            float notFallingProbability = 1f;
+            float fallingProbability = 1f;
             LessIciclePowerup lessIciclePowerup = levelContext.GetPlayerController().GetActivePowerup<LessIciclePowerup>();
             if (lessIciclePowerup != null) {
                 // With percentLess 30 the chance becomes 1 - 0.3 = 0.7.
-                notFallingProbability = 1f - 0.01f * lessIciclePowerup.lessIciclePowerupDescription.percentLess;
+                fallingProbability = 1f - 0.01f * lessIciclePowerup.lessIciclePowerupDescription.percentLess;
             }
 
             // put a few icicles above the character
-            if (Random.value <= notFallingProbability) {
+            if (Random.value <= fallingProbability) {
                 // Picks without repeats by removing each choice; iciclesToFall must not exceed the
                 // number of icicles found.
                 for (int y = 0; y < fallingIciclesSectionDescription.iciclesToFall; y++) {
