@@ -11,8 +11,7 @@ namespace Utils
 		public static float GetScreenWidth(UIRoot root)
 		{
 			float screenAspectRatio = (float)Screen.width/(float)Screen.height;
-			float scaledAspecRatio = root.manualHeight*screenAspectRatio;
-			return scaledAspecRatio;
+			return root.manualHeight*screenAspectRatio;
 		}
 		
 		public static float GetScreenHeight(UIRoot root)
@@ -23,9 +22,9 @@ namespace Utils
 		public static void SetUIPanelClippingWidthToScreenWidth(UIPanel panel)
 		{
 			// Throws if the panel has no UIRoot parent.
-			var scaledAspectRatio = GetScreenWidth(NGUITools.FindInParents<UIRoot>(panel.gameObject));
+			var screenWidth = GetScreenWidth(NGUITools.FindInParents<UIRoot>(panel.gameObject));
 			Vector4 clippingArea = panel.clipRange;
-			clippingArea.z = scaledAspectRatio;
+			clippingArea.z = screenWidth;
 			panel.clipRange = clippingArea;
 		}
 	}
