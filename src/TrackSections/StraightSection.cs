@@ -19,8 +19,8 @@ namespace TrackSections {
         }
 
         /// <summary>
-        /// Returns floor(r * (max - min)) + min. With max 1 and min 3 the result lies between 2 and
-        /// 3, so r below 0.5 gives 2 and anything higher gives 3.
+        /// Returns floor(r * (max - min)) + min. With max 1 and min 3 the result lies between 1 and
+        /// 3: r up to 0.5 gives 2, anything higher gives 1, and only r of 0 gives 3.
         /// </summary>
         int generateLength(LevelContext levelContext) {
             int maxTrackSectionLength = getMaxTrackSectionLength (levelContext);
