@@ -19,11 +19,11 @@ public class AdConfigDescription : Description
 		this.platforms = base.ParseRuntimePlatformGroupsFromChildXmlElement(element, "platform");
 		foreach (XmlNode xmlNode in element.ChildNodes)
 		{
-			XmlElement xmlElement2 = xmlNode as XmlElement;
-			if (xmlElement2 != null)
+			XmlElement childElement = xmlNode as XmlElement;
+			if (childElement != null)
 			{
 				AdProviderDescription adProviderDescription = null;
-				switch (xmlElement2.Name)
+				switch (childElement.Name)
 				{
 				case "chartboost":
 					adProviderDescription = new ChartboostAdProviderDescription();
@@ -46,7 +46,7 @@ public class AdConfigDescription : Description
 				}
 				if (adProviderDescription != null)
 				{
-					adProviderDescription.InitializeFromXml(xmlElement2);
+					adProviderDescription.InitializeFromXml(childElement);
 					this.providers.Add(adProviderDescription);
 				}
 			}
