@@ -129,7 +129,7 @@ public class ChallengeMenu : MonoBehaviour {
 		while (tokensToAdd > 0 && !weeklyChallenge.IsCompleted()) {
 			yield return null;
 			// Display advances about 8 tokens per second, capped at one token per frame.
-			float addTokens = Mathf.Min(Time.deltaTime * addTokenSpeed);
+			float addTokens = Time.deltaTime * addTokenSpeed;
 			if (addTokens > 1) addTokens = 1;
 			displayTokens += addTokens;
 
