@@ -176,7 +176,7 @@ public class CoinShopMenu : MenuBase
         
         // Entry objects are named by a counter from 10 upward, e.g. "10", "11", "12". A skipped
         // description does not use up a number.
-        int itemId = 10;
+        int entryNumber = 10;
                    
         for (int i=0; i<iapDescriptions.Count; i++)
         {
@@ -185,26 +185,26 @@ public class CoinShopMenu : MenuBase
             // Clone the gameObject
             var itemDescription = iapDescription.itemDescriptions[0];
             if (itemDescription != null) {
-                GameObject gameObject= null;
+                GameObject entryGameObject= null;
                 IAPShopEntry coinShopEntry = null;
                 
                 if (itemDescription is CoinPackDescription) {
                     // Best value wins over a reward item when a coin pack has both.
                     if (iapDescription.bestValue) {
-                        gameObject = GameObjectUtils.InstantiateGameObject(coinShopBestValueEntryPrefab.gameObject, coinShopEntryGrid.transform);
+                        entryGameObject = GameObjectUtils.InstantiateGameObject(coinShopBestValueEntryPrefab.gameObject, coinShopEntryGrid.transform);
                     }else if (iapDescription.HasRewardItem()) {
-                        gameObject = GameObjectUtils.InstantiateGameObject(coinShopExlusiveRewardEntryPrefab.gameObject, coinShopEntryGrid.transform);
+                        entryGameObject = GameObjectUtils.InstantiateGameObject(coinShopExlusiveRewardEntryPrefab.gameObject, coinShopEntryGrid.transform);
                     } else {
-                        gameObject = GameObjectUtils.InstantiateGameObject(coinShopEntryPrefab.gameObject, coinShopEntryGrid.transform);
+                        entryGameObject = GameObjectUtils.InstantiateGameObject(coinShopEntryPrefab.gameObject, coinShopEntryGrid.transform);
                     }
                 } else if (itemDescription is Powerups.PowerupDescription) {
-                    gameObject = GameObjectUtils.InstantiateGameObject(powerupShopEntryPrefab.gameObject, coinShopEntryGrid.transform);
+                    entryGameObject = GameObjectUtils.InstantiateGameObject(powerupShopEntryPrefab.gameObject, coinShopEntryGrid.transform);
                 }
                 
-                if (gameObject != null) {
-                    gameObject.name = (itemId++).ToString();
+                if (entryGameObject != null) {
+                    entryGameObject.name = (entryNumber++).ToString();
 
-                    coinShopEntry = gameObject.GetComponent<IAPShopEntry>();
+                    coinShopEntry = entryGameObject.GetComponent<IAPShopEntry>();
                     if (coinShopEntry != null) {
                         PurchasableProduct recievedProduct = null;
                         // A null product list means no prices, and each entry then hides its price
