@@ -8,8 +8,8 @@ public class CustomizeScreenshotButton : MenuElement
         
         // The UI camera renders only the Screenshot layer during capture, then gets its mask back.
         var originalMask = uiCamera.cullingMask;
-        int layerToInt = LayerMask.NameToLayer("Screenshot");
-        uiCamera.cullingMask = 1 << layerToInt ;
+        int screenshotLayer = LayerMask.NameToLayer("Screenshot");
+        uiCamera.cullingMask = 1 << screenshotLayer ;
         
         var cameras = new Camera[] {Camera.main, uiCamera};
 
