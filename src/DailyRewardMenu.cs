@@ -1,60 +1,75 @@
+using System.Collections.Generic;
 using UnityEngine;
-using System.Xml;
+using Utils;
 
-public class DailyRewardDescription : Description {
+public class DailyRewardMenu : MenuBase
+{
+	public GameObject claimedEntryPrefab;
+	public GameObject collectEntryPrefab;
+	public GameObject futureEntryPrefab;
+	public UIGrid entryGrid;
 
-	public int coins;
-	
-	public override void InitializeFromXml(XmlElement element)
+	private DailyReward dailyReward;
+
+	void OnEnable()
 	{
-		base.InitializeFromXml(element);
-		// A missing coins element gives 0.
-		coins = ParseIntFromChildXmlElement(element, "coins", 0);
+		AnalyticsManager.LogScreen("Daily Bonus Screen");
 	}
-}
 
-public class DailyRewardEntry : MenuElement {
-	
-	public UILabel coinLabel;
-    public UILabel dayLabel;
-	
-	public DailyRewardDescription dailyRewardDescription;
-	
-	public int daysFromToday;
-	
-	public override void Start()
+	public void Start()
 	{
-		base.Start();
-        
-        coinLabel.text = dailyRewardDescription.coins.ToString();
-		if (dayLabel != null) {
-            // The day label counts from 1, so days-from-today 2 shows as day 3. Only 1 uses
-            // "Tomorrow".
-            if (daysFromToday == 1) {
-                dayLabel.text = Localization.instance.Get("Tomorrow"); 
-            } else {
-                Utils.LocalizationUtils.SetReplacementText("count", (daysFromToday + 1).ToString());
-                dayLabel.text = Utils.LocalizationUtils.Get("Day"); 
-            }
-        }
-	}
-    
-    public DailyRewardMenu dailyRewardMenu
-    {
-        get {
-            return menuBase as DailyRewardMenu;
-        }
-    }
-	
-	public void OnClick()
-	{
-        // Only today's entry can be claimed. Claiming also switches to the main menu scene.
-        if (daysFromToday == 0) {
-		    dailyRewardMenu.TryToClaimDailyReward(dailyRewardDescription);
-            MainController.instance.SetRootScene("scenes/MainMenuScene");
+		dailyReward = MainController.instance.localPlayer.dailyReward;
+		dailyReward.Update();
+		
+		List<DailyRewardDescription> dailyRewardDescriptions = DescriptionDatabase.FindDescriptions<DailyRewardDescription>();
+		// Claimed entries are capped at one less than the number of rewards, so the last entry
+		// always stays the current day once the streak runs past the list. Example: 7 rewards and
+		// a 10-day streak give 6 claimed entries and index 6 as today.
+		int numberOfClaimedEntries = MathUtils.MinInt2(dailyReward.consecutiveClaimDays, dailyRewardDescriptions.Count - 1);
+		
+		for (int i=0; i<dailyRewardDescriptions.Count; i++)
+		{
+			GameObject entryPrefab;
+			// Before today the entry is claimed, today is collectable unless already claimed, and
+			// later days are future entries.
+			if (i < numberOfClaimedEntries)
+			{
+				entryPrefab = claimedEntryPrefab;
+			}
+			else if (i == numberOfClaimedEntries)
+			{
+				if (dailyReward.claimed)
+				{
+					entryPrefab = claimedEntryPrefab;
+				}
+				else
+				{
+					entryPrefab = collectEntryPrefab;
+				}
+			}
+			else
+			{
+				entryPrefab = futureEntryPrefab;
+			}
 			
-            AnalyticsManager.AddEventParam("DailyBonusId", dailyRewardDescription.id.ToString());
-			AnalyticsManager.LogEvent("CollectDailyBonus");
+			GameObject entryGameObject = GameObjectUtils.InstantiateGameObject(entryPrefab.gameObject, entryGrid.transform);
+			entryGameObject.name = i.ToString();
+			
+			DailyRewardEntry dailyRewardEntry = entryGameObject.GetComponent<DailyRewardEntry>();
+			dailyRewardEntry.dailyRewardDescription = dailyRewardDescriptions[i];
+			// Zero for today, negative for past days and positive for days still to come.
+			dailyRewardEntry.daysFromToday = i - numberOfClaimedEntries;
 		}
-    }
+		
+		entryGrid.Reposition();
+	}
+
+	public void TryToClaimDailyReward(DailyRewardDescription description)
+	{
+		// Coins are only added when the claim succeeds, so a repeated tap cannot pay out twice.
+		if (dailyReward.Claim())
+		{
+			MainController.instance.localPlayer.coins += description.coins;
+		}
+	}
 }
