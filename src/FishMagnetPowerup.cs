@@ -51,11 +51,10 @@ public class FishMagnetPowerup : ActivePowerup
 
 	private void SetFishMagnetEffectOnAllFishPickups(bool enable)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("FishPickup");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		GameObject[] fishPickups = GameObject.FindGameObjectsWithTag("FishPickup");
+		foreach (GameObject fishPickup in fishPickups)
 		{
-			this.SetFishMagnetEffect(gameObject, enable);
+			this.SetFishMagnetEffect(fishPickup, enable);
 		}
 	}
 
@@ -65,17 +64,17 @@ public class FishMagnetPowerup : ActivePowerup
 	/// </summary>
 	public void SetFishMagnetEffect(GameObject fishPickup, bool enable)
 	{
-		FishMagnetEffect componentInChildren = fishPickup.GetComponentInChildren<FishMagnetEffect>();
+		FishMagnetEffect fishMagnetEffect = fishPickup.GetComponentInChildren<FishMagnetEffect>();
 		if (enable)
 		{
-			if (componentInChildren == null)
+			if (fishMagnetEffect == null)
 			{
 				GameObjectDatabase.instance.InstantiateGameObject("PickupPrefabs/fish_magnet", fishPickup.transform);
 			}
 		}
-		else if (componentInChildren != null)
+		else if (fishMagnetEffect != null)
 		{
-			Object.Destroy(componentInChildren.gameObject);
+			Object.Destroy(fishMagnetEffect.gameObject);
 		}
 	}
 }
