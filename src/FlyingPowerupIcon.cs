@@ -86,8 +86,8 @@ public class FlyingPowerupIcon : MonoBehaviour
 
 	private Vector3 WorldToPointOnCamera(Vector3 position, Camera camera)
 	{
-		Vector3 position2 = Camera.main.WorldToViewportPoint(position);
-		return camera.ViewportToWorldPoint(position2);
+		Vector3 viewportPoint = Camera.main.WorldToViewportPoint(position);
+		return camera.ViewportToWorldPoint(viewportPoint);
 	}
 
 	/// <summary>
@@ -96,10 +96,10 @@ public class FlyingPowerupIcon : MonoBehaviour
 	/// </summary>
 	private Vector3 WorldToPointOnUiCamera(Vector3 position)
 	{
-		Vector3 position2 = Camera.main.WorldToViewportPoint(position);
-		position2 = this.uiCamera.ViewportToWorldPoint(position2);
-		position2.z = 0f;
-		return position2;
+		Vector3 point = Camera.main.WorldToViewportPoint(position);
+		point = this.uiCamera.ViewportToWorldPoint(point);
+		point.z = 0f;
+		return point;
 	}
 
 	private void Update()
