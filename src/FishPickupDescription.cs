@@ -49,9 +49,8 @@ public abstract class FishPickupDescription : Description {
 
 	public FishPickupTypeUpgradeComponent GetLatestMatchingFishPickupTypeUpgradeComponent(int level)
 	{
-		int levelToUse = level;
 		// Walks from the given level down to 0; level must be a valid index into levels.
-		for(int i = levelToUse; i >= 0; i--) {
+		for(int i = level; i >= 0; i--) {
 			FishPickupTypeUpgradeComponent component = fishUpgradeDescription.levels[i].GetUpgradeComponent<FishPickupTypeUpgradeComponent>();
 			if (component != null) {
 				if(component.fishPickupDescription == this) {
