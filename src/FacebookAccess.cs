@@ -49,8 +49,8 @@ public class FacebookAccess {
 	/// of here.
 	/// </summary>
 	private static void OnLoginSucceeded() {
-		if (logginIn) {
-			logginIn = false;
+		if (loggingIn) {
+			loggingIn = false;
 			FacebookAccess.GetBasicInfo();
 			if (requestingPublishPermissions != null) {
 				ReauthorizeWithPublishPermissions(requestingPublishPermissions);
@@ -64,8 +64,8 @@ public class FacebookAccess {
 	}
 
 	private static void OnLoginFailed(Prime31.P31Error error) {
-		if (logginIn) {
-			logginIn = false;
+		if (loggingIn) {
+			loggingIn = false;
 			requestingPublishPermissions = null;
 			if (loginEvent != null) {
 				loginEvent(false, error.message);
@@ -250,9 +250,9 @@ public class FacebookAccess {
 	/// Set by both login methods and by Ensure*Permissions, and cleared by either login callback.
 	/// Session-opened events that arrive while it is false are ignored.
 	/// </summary>
-	private static bool logginIn;
+	private static bool loggingIn;
 	public static void Login() {
-		logginIn = true;
+		loggingIn = true;
 		FacebookAndroid.loginWithReadPermissions(MIN_READ_PERMISSIONS);
 	}
 
@@ -278,7 +278,7 @@ public class FacebookAccess {
 		if (MIN_READ_PERMISSIONS != null && MIN_READ_PERMISSIONS.Length > 0) {
 			readPermissions = CombineUniquePermissions (readPermissions, MIN_READ_PERMISSIONS);
 		}
-		logginIn = true;
+		loggingIn = true;
 		FacebookAndroid.loginWithReadPermissions(readPermissions);
 	}
 
@@ -333,7 +333,7 @@ public class FacebookAccess {
 		} else if (!HasSessionPermissions(publishPermissions)) {
 			ReauthorizeWithPublishPermissions(publishPermissions);
 		} else {
-			logginIn = true;
+			loggingIn = true;
 			OnLoginSucceeded(); // we already have the correct permissions
 		}
 	}
@@ -344,7 +344,7 @@ public class FacebookAccess {
 		} else if (!HasSessionPermissions(readPermissions)) {
 			ReauthorizeWithReadPermissions(readPermissions);
 		} else {
-			logginIn = true;
+			loggingIn = true;
 			OnLoginSucceeded(); // we already have the correct permissions
 		}
 	}
