@@ -42,15 +42,15 @@ public class GiantPowerup : ActivePowerup
 		this.playerController.invincible = true;
 		this.playerController.SetPenguin(this.targetPenguinDescription);
 		// Grows to 2.5 times the current scale, for example 1 to 2.5, over scaleUpDuration.
-		Vector3 vector = this.playerController.transform.localScale * 2.5f;
+		Vector3 targetScale = this.playerController.transform.localScale * 2.5f;
 		iTween.ScaleTo(this.playerController.gameObject, iTween.Hash(new object[]
 		{
 			"x",
-			vector.x,
+			targetScale.x,
 			"y",
-			vector.y,
+			targetScale.y,
 			"z",
-			vector.z,
+			targetScale.z,
 			"time",
 			this.scaleUpDuration,
 			"easetype",
@@ -75,8 +75,8 @@ public class GiantPowerup : ActivePowerup
 	/// </summary>
 	protected override void UpdateStarting()
 	{
-		float num = Time.time - this.startTime;
-		if (num >= this.scaleUpDuration)
+		float elapsed = Time.time - this.startTime;
+		if (elapsed >= this.scaleUpDuration)
 		{
 			this.RestoreShader();
 			this.state = ActivePowerup.State.Normal;
