@@ -13,25 +13,25 @@ public class Grid : MonoBehaviour
 	/// </summary>
 	public void Reposition()
 	{
-		List<Transform> grids = new List<Transform>();
+		List<Transform> children = new List<Transform>();
 		
 		foreach (Transform t in transform)
 		{
 			if (t.gameObject.activeSelf)
 			{
-				grids.Add(t);
+				children.Add(t);
 			}
 		}
 		
 		if (sortByName)
 		{
 			// Names are compared as strings, so "10" sorts before "2".
-			grids.Sort((Transform a, Transform b) => { return string.Compare(a.name, b.name); } );
+			children.Sort((Transform a, Transform b) => { return string.Compare(a.name, b.name); } );
 		} 
 		
 		float pos = 0f;
 		
-		foreach (Transform t in grids)
+		foreach (Transform t in children)
 		{
 			if (t.gameObject.activeSelf)
 			{
