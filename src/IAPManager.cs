@@ -206,7 +206,7 @@ public class IAPManager : SingletonBehaviour{
 				if( HasOffersAccess.initialized ){
 					HasOffersAccess.MeasureActionWithRevenue(
 						"purchase",
-						(double) purchasableProduct.price,
+						purchasableProduct.price,
 						purchasableProduct.currencyCode,
 						receipt.transactionId,
 						purchasableProduct.title,
