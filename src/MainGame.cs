@@ -619,20 +619,19 @@ public class MainGame : MonoBehaviour {
     /// section so the distance along the track stays continuous.
     /// </summary>
     public void ReplaceCurrentTrackSection(TrackSection replacement) {
-        var direction = this.currentTrackSection.endPoint;
-        var newTrackSection = replacement;
+        var endPoint = this.currentTrackSection.endPoint;
 
         this.RemoveActiveTracks(this.activeTrackSections.IndexOf(currentTrackSection) + 1);
 
-        newTrackSection.SetEndPoint(direction);
+        replacement.SetEndPoint(endPoint);
         // Update references
         if (this.activeTrackSections.Count > 0) {
-            newTrackSection.nextTrackSection = this.activeTrackSections[0];
-            newTrackSection.totalPreviousPathLength = newTrackSection.nextTrackSection.totalPreviousPathLength - newTrackSection.GetPathLength();
+            replacement.nextTrackSection = this.activeTrackSections[0];
+            replacement.totalPreviousPathLength = replacement.nextTrackSection.totalPreviousPathLength - replacement.GetPathLength();
         }
-        this.activeTrackSections.Insert(0, newTrackSection);
+        this.activeTrackSections.Insert(0, replacement);
 
-        this.SetCurrentTrackSection(newTrackSection);
+        this.SetCurrentTrackSection(replacement);
     }
 
     public void ReplaceCurrentTrackSectionWithLandingTrackSection() {
