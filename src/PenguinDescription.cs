@@ -66,9 +66,9 @@ public class PenguinDescription : Description
 		PenguinParts.HideAllExtraParts(penguin);
 		// Every item for this character is hidden first and only the used ones shown, so parts
 		// shared between items end up visible.
-		List<ClothingItemDescription> penguinAverseItemsList = ClothingItemDatabase.GetClothingItemDescriptionsForPenguin(id);
+		List<ClothingItemDescription> penguinClothingItems = ClothingItemDatabase.GetClothingItemDescriptionsForPenguin(id);
 		List<ClothingItemDescription> itemsToEquip = new List<ClothingItemDescription>();
-		foreach (ClothingItemDescription desc in penguinAverseItemsList) {
+		foreach (ClothingItemDescription desc in penguinClothingItems) {
 			if (MainController.instance.localPlayer.IsItemUsed(desc))
 				itemsToEquip.Add(desc);
 			else
