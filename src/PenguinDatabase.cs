@@ -54,10 +54,9 @@ public class PenguinDatabase
 	/// </summary>
 	public static PenguinDescription FindPenguinDescription<T>()
 	{
-		PenguinDescription penguinDescription = penguinDescriptions.Find (delegate (PenguinDescription arg) {
+		return penguinDescriptions.Find (delegate (PenguinDescription arg) {
 			return arg is T;
 		});
-		return penguinDescription;
 	}
 	
 	/// <summary>
