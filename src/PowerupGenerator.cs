@@ -65,8 +65,7 @@ public class PowerupGenerator
 	public PowerupDescription generateNextIngamePowerupDescription(LevelContext levelContext)
 	{
 		PowerupDescription[] ingamePowerupDescriptions = PowerupGenerator.GetIngamePowerupDescriptions();
-		PowerupDescription powerupDescription = ingamePowerupDescriptions[Random.Range(0, ingamePowerupDescriptions.Length)];
-		return powerupDescription;
+		return ingamePowerupDescriptions[Random.Range(0, ingamePowerupDescriptions.Length)];
 	}
 
 	public static T GetPowerupDescription<T>() where T : PowerupDescription
