@@ -100,11 +100,11 @@ public class RocketPowerup : ActivePowerup
 
 	private void Move(float targetHeight)
 	{
-		Vector3 normalized = MainGame.instance.currentTrackSection.GetForwardVectorAtPoint(base.transform.position, 1f).normalized;
+		Vector3 forward = MainGame.instance.currentTrackSection.GetForwardVectorAtPoint(base.transform.position, 1f).normalized;
 		// The climb falls off with height: at y 0 it is 1, at 25 it is 0, and above 25 it turns
 		// downward.
-		normalized.y = (this.maxTargetHeight - base.transform.position.y) / this.maxTargetHeight;
-		base.transform.forward = normalized;
+		forward.y = (this.maxTargetHeight - base.transform.position.y) / this.maxTargetHeight;
+		base.transform.forward = forward;
 		Quaternion rotation = this.CalculateTargetRotation(targetHeight);
 		// The factor 4 times deltaTime smooths the turn so the rocket does not snap toward the
 		// target heading.
@@ -113,8 +113,8 @@ public class RocketPowerup : ActivePowerup
 		this.controller.Move(motion);
 		// Leans the model into curves; -20 scales the yaw change per unit of path into a roll
 		// angle.
-		float num = -20f * this.playerController.GetEularAngleDeltaPerPathLengthUnit().y;
-		this.leanAngle = Mathf.Lerp(this.leanAngle, num, 4f * Time.deltaTime);
+		float targetLeanAngle = -20f * this.playerController.GetEularAngleDeltaPerPathLengthUnit().y;
+		this.leanAngle = Mathf.Lerp(this.leanAngle, targetLeanAngle, 4f * Time.deltaTime);
 		Vector3 localEulerAngles = this.playerController.penguinContent.localEulerAngles;
 		if (localEulerAngles.z != this.leanAngle)
 		{
