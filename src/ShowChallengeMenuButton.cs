@@ -11,9 +11,9 @@ public class ShowChallengeMenuButton : MonoBehaviour {
 	/// </summary>
 	private void Start() {
 		var activeWeeklyChallenge = WeeklyChallengeDatabase.GetActiveWeeklyChallenge(MainController.instance.localPlayer);
-		var udpatedWeeklyChallenge = WeeklyChallengeDatabase.UpdateWeeklyChallenge(MainController.instance.localPlayer);
+		var updatedWeeklyChallenge = WeeklyChallengeDatabase.UpdateWeeklyChallenge(MainController.instance.localPlayer);
 
-		newLabel.SetActive(activeWeeklyChallenge != udpatedWeeklyChallenge);
+		newLabel.SetActive(activeWeeklyChallenge != updatedWeeklyChallenge);
 	}
 
 	private void OnClick () {
