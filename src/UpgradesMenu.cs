@@ -68,9 +68,9 @@ public class UpgradesMenu : PurchaseMenuBase {
 			PowerupDescription powerupDescription = iapDescription.itemDescriptions[0] as PowerupDescription;			
 			if(powerupDescription != null){
 				GameObject instance = Utils.GameObjectUtils.InstantiateGameObject(powerupEntryPrefab.gameObject, upgradeEntryGrid.transform);
-				PowerupShopEntry upgradeEntryInstance = instance.GetComponent<PowerupShopEntry>();
+				PowerupShopEntry powerupEntryInstance = instance.GetComponent<PowerupShopEntry>();
 				
-				upgradeEntryInstance.SetIAP(iapDescription, IAPManager.instance.FindPurchasableProduct(iapDescription.skuId) , powerupDescription );
+				powerupEntryInstance.SetIAP(iapDescription, IAPManager.instance.FindPurchasableProduct(iapDescription.skuId) , powerupDescription );
 				instance.name = siblingIndex.ToString();
 				siblingIndex++;
 			}
