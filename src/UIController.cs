@@ -186,9 +186,9 @@ public class UIController : MonoBehaviour {
     }
 
     private void ShowBgFadePanelAtTop() {
-        float pos = GetTopMenuZ();
+        float topMenuZ = GetTopMenuZ();
         // Half a unit in front of the frontmost menu Z.
-        ShowBgFadePanelAtZ(pos - 0.5f);
+        ShowBgFadePanelAtZ(topMenuZ - 0.5f);
     }
 
     private void HideBgFadePanel() {
