@@ -30,10 +30,10 @@ public class UIFollowPenguinInShop : MonoBehaviour {
 	/// up on screen.
 	/// </summary>
 	private Vector3 WorldToPointOnCamera(Vector3 position, Camera camera) {
-		var temp = Camera.main.WorldToViewportPoint(position);
-		temp.z = 0;
-		temp = camera.ViewportToWorldPoint(temp);
-		return temp;
+		var point = Camera.main.WorldToViewportPoint(position);
+		point.z = 0;
+		point = camera.ViewportToWorldPoint(point);
+		return point;
 	}
 	
 }
