@@ -19,8 +19,8 @@ public class WaterWave : MonoBehaviour
 		// 40 gives 1.9, repeated to 0.9.
 		Vector4 waveSpeed = sharedMaterial.GetVector ("WaveSpeed");
 		float t = Time.time / 400.0f;
-		Vector4 offsetClamped = waveSpeed * t;
-		Vector4 offset = new Vector4 (Mathf.Repeat (offsetClamped.x, 1.0f), Mathf.Repeat (offsetClamped.y, 1.0f), Mathf.Repeat (offsetClamped.z, 1.0f), Mathf.Repeat (offsetClamped.w, 1.0f));
+		Vector4 unwrappedOffset = waveSpeed * t;
+		Vector4 offset = new Vector4 (Mathf.Repeat (unwrappedOffset.x, 1.0f), Mathf.Repeat (unwrappedOffset.y, 1.0f), Mathf.Repeat (unwrappedOffset.z, 1.0f), Mathf.Repeat (unwrappedOffset.w, 1.0f));
 		
 		sharedMaterial.SetVector ("_WaveOffset", offset);
 		float waveScale = sharedMaterial.GetFloat ("_WaveScale");
