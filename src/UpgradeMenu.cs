@@ -363,13 +363,13 @@ public class CustomizationMenu : MonoBehaviour
         // Remove existing items
         grid.transform.DestroyAllChildrenImmediate();
         
-        var acquiredClothingItemDescriptions = ClothingItemDatabase.GetClothingItemDescriptionsForPenguin(selectedPenguinDescription.id);
-        clothingItemEntries = new ClothingItemEntry[acquiredClothingItemDescriptions.Count];
+        var penguinClothingItemDescriptions = ClothingItemDatabase.GetClothingItemDescriptionsForPenguin(selectedPenguinDescription.id);
+        clothingItemEntries = new ClothingItemEntry[penguinClothingItemDescriptions.Count];
         
-        for (int i=0; i<acquiredClothingItemDescriptions.Count; i++) {
+        for (int i=0; i<penguinClothingItemDescriptions.Count; i++) {
             GameObject clothingItemEntry = GameObjectUtils.InstantiateGameObject(clothingItemButtonPrefab, grid.transform);
             ClothingItemEntry clothingItemEntryComponent = clothingItemEntry.GetComponent<ClothingItemEntry>();
-            clothingItemEntryComponent.SetClothingItemDescription(acquiredClothingItemDescriptions[i]);
+            clothingItemEntryComponent.SetClothingItemDescription(penguinClothingItemDescriptions[i]);
             clothingItemEntries[i] = clothingItemEntryComponent;
         }
         
